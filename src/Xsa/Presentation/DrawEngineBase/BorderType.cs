@@ -1,9 +1,4 @@
-using Agilent.PSA.Foundation.Data;
 using Agilent.SA.Graph.DrawEngine.Wpf;
-using Agilent.SA.Instrument.Shared;
-using Agilent.SA.Types;
-using Agilent.SA.Ui.Data;
-using Agilent.SA.Ui.Wpf.Controls;
 using System;
 using System.Windows;
 

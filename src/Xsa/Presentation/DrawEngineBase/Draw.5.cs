@@ -1,4 +1,3 @@
-using Agilent.SA.InstInterfaces;
 using Agilent.SA.Graph.DrawEngine;
 using Agilent.SA.Graph.DrawEngine.Wpf;
 using Xsa.Presentation.BaseColor;

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Agilent.SA.Instrument.Shared;
 
 namespace Xsa.Presentation.DrawEngineBase
 {
@@ -17,15 +16,15 @@ namespace Xsa.Presentation.DrawEngineBase
         }
 
         /// <summary>
-        /// Read-only; the array comes from GetColor on every read, so callers cannot assign colors
-        /// through this property.
+        /// Read-only; the array comes from GetMgnColors on every read, so callers cannot assign
+        /// margin colors through this property.
         /// </summary>
         public Xsa.Presentation.BaseColor.Color[] MgnColor
         {
             get
             {
                 Xsa.Presentation.BaseColor.Color[] color;
-                GetColor(out color);
+                GetMgnColors(out color);
                 return color;
             }
             

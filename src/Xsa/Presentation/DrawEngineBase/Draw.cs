@@ -6,15 +6,15 @@ using Xsa.Presentation.BaseColor;
 
 namespace Xsa.Presentation.DrawEngineBase
 {
-	public class Draw
+	public partial class Draw
 	{
         #region Member Variable
         /// <summary>
         /// Holds either the classic or the WPF engine Draw; all engine access goes through dynamic
         /// dispatch against this field.
         /// </summary>
-        protected Object m_drawEngineType;
-        protected LineType[] m_lineTypes;
+        protected dynamic m_drawEngineType;
+        protected Xsa.Presentation.BaseColor.LineType[] m_lineTypes;
         protected GraphDrawType[] m_graphTypes;
         protected SymbolDrawType[] m_symTypes;
 
@@ -179,27 +179,6 @@ namespace Xsa.Presentation.DrawEngineBase
         }
         #endregion
 
-        #region Property
-        public Color[] AltColor
-        {
-            get
-            {
-                // Returns null until alternate colours have been set or read once, because the
-                // cache is filled only by those calls.
-                return (ColorArrayConverter)m_altcolors;
-            }
-        }
-
-        public Color[] Color
-        {
-            get
-            {
-                // Nothing shown here assigns m_colors, so this returns whatever a derived class
-                // stored there, or null.
-                return (ColorArrayConverter)m_colors;
-            }
-        }
-        #endregion
         #endregion
 
         #region pre-define Color

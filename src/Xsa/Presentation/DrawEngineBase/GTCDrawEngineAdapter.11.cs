@@ -1,5 +1,4 @@
 using System;
-using Factory.AgilentPhysics.Interfaces.UI;
 using MethodInvoker = System.Windows.Forms.MethodInvoker;
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;

@@ -3,7 +3,6 @@ namespace Xsa.Presentation.DrawEngineBase
 {
     using System;
 
-    using Xsa.Presentation.GraphControl;
 
     /// <summary>
     /// This extends all the classes in the Graph Control Toolkit Library.  The naming convention is to

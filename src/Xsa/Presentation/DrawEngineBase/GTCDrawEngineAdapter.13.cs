@@ -3,7 +3,6 @@ using System;
 using System.Windows;
 
 using Xsa.Presentation.BaseColor;
-using Xsa.Presentation.BaseFont;
 
 namespace Xsa.Presentation.DrawEngineBase
 {

@@ -1,5 +1,4 @@
 using System;
-using Xsa.Graph.DrawEngine;
 using Xsa.Presentation.BaseColor;
 using AgilentSAGraphDrawEngine = Agilent.SA.Graph.DrawEngine;
 

@@ -1,5 +1,4 @@
 using Xsa.Presentation.BaseColor;
-using Xsa.Presentation.Interfaces;
 
 namespace Xsa.Presentation.DrawEngineBase
 {

@@ -1,13 +1,7 @@
 using System;
 using System.Drawing;
-using Xsa.Framework.CoreInterface;
-using Xsa.Framework.Core;
-using Xsa.Presentation.Wpf.BaseColor;
-using Xsa.Presentation.Wpf.Drawing;
 using Xsa.Presentation;
 using Xsa.Presentation.BaseColor;
-using Xsa.Presentation.PrintWorkspace;
-using Xsa.Framework.Core.TestSupport;
 
 namespace Xsa.Presentation.DrawEngineBase
 {

@@ -1,6 +1,5 @@
 namespace Xsa.Presentation.DrawEngineBase
 {
-    using Xsa.Presentation.Types;
 
     /// <summary>
     /// Base adapter class for IGTCDrawEngine implementations.

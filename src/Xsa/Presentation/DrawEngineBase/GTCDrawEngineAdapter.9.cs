@@ -1,7 +1,4 @@
 using System;
-using Agilent.CommonUtility.Core;
-using FrameworkCore;
-using Keysight.Libraries.Scpi.CommonScpi;
 
 namespace Xsa.Presentation.DrawEngineBase
 {

@@ -6,13 +6,12 @@ namespace Xsa.Presentation.DrawEngineBase
     using System.Windows.Forms;
     using Agilent.SA.Graph.DrawEngine;
     using Agilent.SA.Graph.DrawEngine.Wpf;
-    using Xsa.Application.DataHandler.ScanDataHandler;
 
     public partial class GTCDrawEngineAdapter : IGTCDrawEngine, IDisposable
     {
         protected GTCDrawEngineWinform m_drawEngineWinform;
         protected GTCDrawEngineWpf m_drawEngineWpf;
-        protected object m_drawEngine;
+        protected dynamic m_drawEngine;
         protected bool m_eventsConnected;
         private bool m_internalDrawEngine;
 

@@ -1,11 +1,9 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Agilent.SA.Types;
 
 using WpfDrawEngine = Agilent.SA.Graph.DrawEngine.Wpf;
 using WinformDrawEngine = Agilent.SA.Graph.DrawEngine;
-using WpfBaseColor = Agilent.SA.Graph.DrawEngine.Wpf.Color;
 using Color = Xsa.Presentation.BaseColor.Color;
 using Xsa.Presentation.BaseColor;
 
@@ -76,32 +74,32 @@ namespace Xsa.Presentation.DrawEngineBase
         /// <summary>
         /// The Get basic properties of graphic control
         /// </summary>
-        Graph.Data CData  { get; }
+        Data CData  { get; }
 
         /// <summary>
         /// The Get properties to handle different line or trace drawing
         /// </summary>
-        Graph.Draw CDraw { get; }
+        Draw CDraw { get; }
 
         /// <summary>
         /// The Get properties of the grid
         /// </summary>
-        Graph.Grid CGrid { get; }
+        Grid CGrid { get; }
 
         /// <summary>
         /// The Get properties of the map
         /// </summary>
-        Graph.Map CMap { get; }
+        Map CMap { get; }
 
         /// <summary>
         /// The Get properties of the markers
         /// </summary>
-        Graph.Markers CMarkers { get; } 
+        Markers CMarkers { get; } 
 
         /// <summary>
         /// The Get properties of the Scale property for features to the grid y-axis
         /// </summary>
-        Graph.Scale CScale { get; }
+        Scale CScale { get; }
 
         /// <summary>
         /// Gets/Sets entire data in DataCount as a string array.
@@ -468,7 +466,7 @@ namespace Xsa.Presentation.DrawEngineBase
         /// <summary>
         /// Generic CAnnotation property
         /// </summary>
-        Graph.Annotation CAnnotation { get; }
+        Annotation CAnnotation { get; }
 
         /// <summary>
         /// Generic BackColor property

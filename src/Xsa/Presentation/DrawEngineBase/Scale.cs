@@ -1,5 +1,4 @@
 using Agilent.SA.Graph.DrawEngine;
-using Agilent.SA.Graph.DrawEngine.Winform;
 using Agilent.SA.Graph.DrawEngine.Wpf;
 
 namespace Xsa.Presentation.DrawEngineBase 
