@@ -220,15 +220,15 @@ namespace Agilent.SA.Graph.DrawEngine
 
     public class Draw
     {
-        public Color[] AltColor { get; set; }
-        public Color[] BarColors { get; set; }
-        public Color[] Color { get; set; }
-        public Color[] SegColors { get; set; }
-        public Color[] SymColors { get; set; }
-        public Color[] MgnColor { get; set; }
-        public GraphDrawType[] GraphType { get; set; }
-        public LineType[] LineTypes { get; set; }
-        public SymbolDrawType[] SymTypes { get; set; }
+        public Color[] AltColor { get; set; } = new Color[0];
+        public Color[] BarColors { get; set; } = new Color[0];
+        public Color[] Color { get; set; } = new Color[0];
+        public Color[] SegColors { get; set; } = new Color[0];
+        public Color[] SymColors { get; set; } = new Color[0];
+        public Color[] MgnColor { get; set; } = new Color[0];
+        public GraphDrawType[] GraphType { get; set; } = new GraphDrawType[0];
+        public LineType[] LineTypes { get; set; } = new LineType[0];
+        public SymbolDrawType[] SymTypes { get; set; } = new SymbolDrawType[0];
         public Color AvgColor { get; set; }
         public Color SymColor { get; set; }
         public float AvgLineWidth { get; set; }

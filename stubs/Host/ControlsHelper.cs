@@ -18,5 +18,10 @@ namespace Agilent.SA.Utils
                 method();
             }
         }
+
+        public static SizeF MeasureStringSize(Graphics g, string text, Font font)
+        {
+            return g.MeasureString(text, font);
+        }
     }
 }

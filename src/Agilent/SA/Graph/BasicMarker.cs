@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using Agilent.SA.Utils;
-using Agilent.Common.UnitConverter;
 
 namespace Agilent.SA.Graph
 {

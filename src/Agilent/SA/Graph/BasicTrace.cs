@@ -7,17 +7,13 @@ using System.Windows.Forms;
 
 using System.Diagnostics.CodeAnalysis;
 
-using Agilent.SA.GpibCommon;
 using Agilent.SA.Utils;
-using Agilent.SAPhysics.Interfaces13;
 
-using Agilent.Common.Scpi;
 
 using Agilent.SA.Graph.DrawEngine;
 
 using Agilent.Common.MemoryManager;
 
-using Agilent.SA.SystemInternal;
 
 
 using Agilent.SA.Dsp;
@@ -91,7 +87,7 @@ namespace Agilent.SA.Graph
             m_view = false;
             m_drawMode = TraceDrawMode.Slope;
             m_xRange = new DoubleRange(0.0, 0.0);
-            m_xScaleType = DrawEngine.ScaleType.Lin;
+            m_xScaleType = ScaleType.Lin;
 
             m_parentIndex = theIndex;
             m_parentCtl = theCtl;
@@ -1361,7 +1357,7 @@ namespace Agilent.SA.Graph
 
             if (RawData.Length > 0)
             {
-                if (m_parentCtl.Coordinate.IsLinLogAuto && m_parentCtl.Coordinate.YScale == AutoScaleType.Lin)
+                if (m_parentCtl.Coordinate.IsLinLogAuto && m_parentCtl.Coordinate.YScale == ScaleType.Lin)
                 {
                     if (m_traceBuffer.Length < RawData.Length)
                     {

@@ -1,7 +1,5 @@
 using System.Drawing;
 using Agilent.SA.Spectrum;
-using Agilent.SA.COMUtility;
-using Agilent.SAPhysics.Interfaces13;
 
 namespace Agilent.SA.Graph
 {

@@ -720,7 +720,7 @@ namespace Agilent.SA.Graph {
             // The grid's data perimeter is kept in step with the same top and bottom percentages
             // that YTransformFloat uses for clipping.
             Agilent.SA.Graph.DrawEngine.Perimeter myPerim;
-            myPerim = new Agilent.SA.Graph.DrawEngine.Perimeter(0.0, m_topClipPerc, 0.0, m_bottomClipPerc,  Agilent.SA.Graph.DrawEngine.PerimeterUnit.Percent);
+            myPerim = new Agilent.SA.Graph.DrawEngine.Perimeter(0.0, m_topClipPerc, 0.0, m_bottomClipPerc,  Agilent.SA.Graph.DrawEngine.PerimeterUnit.Percentage);
             m_grid.DataPerimeter = myPerim;
         }
         public double TopClipPercent {

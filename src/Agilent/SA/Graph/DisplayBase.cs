@@ -13,6 +13,7 @@ using ReflectToObjectsType = Agilent.SA.Graph.DrawEngine.ReflectToObjectsType;
 using DrawLimitType = Agilent.SA.Graph.DrawEngine.DrawLimitType;
 using DrawTraceEventArgs = Agilent.SA.Graph.DrawEngine.DrawTraceEventArgs;
 using BaseRefreshType = Xsa.Presentation.DrawEngineBase.RefreshType;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace Agilent.SA.Graph
 {

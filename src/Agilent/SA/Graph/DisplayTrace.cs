@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using Agilent.CommonUI.Color;
-using Agilent.CommonUI.NativeMemory;
 using Agilent.Common.MemoryManager;
 using Keysight.NativeMemory.Arrays;
 

@@ -719,10 +719,10 @@ namespace Agilent.SA.Graph
                         // outside the trace's index range.
                         retIndex = horzStartingIndex + (int)(displayWidthInIndex * xPercent);
                     }
-                    else if (dragMode == MkrDragMode.Normal && TraceData != null)
+                    else if (dragMode == MkrDragMode.RawData && TraceData != null)
                     {
                         double selectedFreq;
-                        if (theCoord.XScale == ScaleType.Linear)
+                        if (theCoord.XScale == ScaleType.Lin)
                         {
                             selectedFreq = theCoord.HorzDoubleRange.RangeEnd - theCoord.HorzDoubleRange.RangeBegin;
                             selectedFreq = selectedFreq * xPercent;

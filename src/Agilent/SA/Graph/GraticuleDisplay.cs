@@ -4,6 +4,7 @@ using Xsa.Presentation.DrawEngineBase;
 //-- Presentation Layer referencing
 using WdiGrid = Xsa.Presentation.DrawEngineBase.Grid;
 using WdiAnnotation = Xsa.Presentation.DrawEngineBase.Annotation;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace Agilent.SA.Graph
 {

@@ -24,6 +24,6 @@ namespace Agilent.SA.Graph
         /// Defaults to a logarithmic scale with four-digit support and two-digit volt output off,
         /// so callers can pass only the per-division value and the count.
         /// </summary>
-        void UpdateAnnotations(double yScalePerDiv, int numOfAnnotations, Agilent.SA.Types.ScaleType yScaleType = Agilent.SA.Types.ScaleType.Log, bool support4Digits = true, bool support2DigitsVolt = false);
+        void UpdateAnnotations(double yScalePerDiv, int numOfAnnotations, ScaleType yScaleType = ScaleType.Log, bool support4Digits = true, bool support2DigitsVolt = false);
     }
 }

@@ -1,5 +1,4 @@
 using System.Drawing;
-using Agilent.SA.Instrument.Shared;
 using System.Windows.Forms;
 using System.Reflection;
 using Keysight.NativeMemory.Arrays;

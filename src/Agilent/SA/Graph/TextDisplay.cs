@@ -39,6 +39,9 @@ namespace Agilent.SA.Graph
         public TextDisplay(string title, string unit) : this(title, unit, 0, 0, 0, 0)
         {
         }
+        public TextDisplay(string title) : this(title, string.Empty)
+        {
+        }
         public TextDisplay(string title, string unit, Rectangle rec) : this(title, unit, rec.X, rec.Y, rec.Width, rec.Height)
         {
         }

@@ -1,5 +1,4 @@
 using Agilent.SA.Graph;
-using Agilent.SA.Instrument.Shared;
 using Agilent.SA.Types;
 using Keysight.SA.Data;
 using System;
