@@ -1,0 +1,142 @@
+using System.Drawing;
+using Agilent.SA.Graph;
+using Agilent.SA.Spectrum;
+using Agilent.SA.Types;
+using Xunit;
+
+namespace Graph.Tests
+{
+    /// <summary>G1 graph control, G9 Y units, G10 time-axis labels, G11 sweep progress.</summary>
+    public class SpectralGraphTests
+    {
+        [Fact]
+        public void TheSpectrumGraphPaintsItsCurveAndWritesItsSettings()
+        {
+            SpectralGraph graph = GraphHost.Spectrum();
+            graph.Rbw = 1e6;
+            graph.Vbw = 3e5;
+            graph.SweepTime = 0.01;
+            graph.NumPoints = 1001;
+            graph.Attenuation = 10;
+            graph.RefOffset.Value = 2;
+            graph.DbFs = -3;
+            graph.DbFsVisible = true;
+
+            using (Bitmap bitmap = GraphHost.Paint(graph))
+            {
+                Rectangle grid = graph.Graticule.DrawArea;
+                Color traceColor = graph.Traces[0].CurrentColor;
+                Assert.True(GraphHost.CountPixels(bitmap, grid, traceColor) > 100);
+            }
+            Assert.Equal("Ref 0 dBm", graph.YRef.FormatedString.Trim());
+            Assert.Equal("Center 1.5 GHz", graph.XLeftText.FormatedString.Trim());
+            Assert.Equal("Span 1 GHz", graph.XRightText.FormatedString.Trim());
+            Assert.Equal("Res BW 1 MHz", graph.Annotation.XAxis.Rbw.FormatedString.Trim());
+            Assert.Equal("VBW 300 kHz", graph.Annotation.XAxis.Vbw.FormatedString.Trim());
+            Assert.Equal("Sweep 10 ms", graph.Annotation.XAxis.SweepTime.FormatedString.Trim());
+            Assert.Equal("(1001 pts)", graph.Annotation.XAxis.FormatPts);
+            Assert.Equal("Atten 10 dB", graph.YCenter.FormatedString.Trim());
+            Assert.Equal("Ref Offset 2 dB", graph.RefOffset.FormatedString.Trim());
+            Assert.Equal(-3, graph.DbFs);
+            Assert.Equal("-12", graph.Graticule.YSideAnnotation[1].FormatedString.Trim());
+        }
+
+        [Fact]
+        public void StartAndStopAreWrittenWhenCenterAndSpanAreOff()
+        {
+            SpectralGraph graph = GraphHost.Spectrum();
+            graph.Annotation.UseCF = false;
+            graph.UpdateConfig();
+
+            Assert.Equal("Start 1 GHz", graph.XLeftText.FormatedString.Trim());
+            Assert.Equal("Stop 2 GHz", graph.XRightText.FormatedString.Trim());
+        }
+
+        [Fact]
+        public void AZeroSpanGraphRunsItsXAxisInTime()
+        {
+            SpectralGraph graph = GraphHost.Spectrum();
+            graph.SweepTime = 0.002;
+            graph.StopFreq = graph.StartFreq;
+
+            Assert.Equal(0, graph.XMin);
+            Assert.Equal(0.002, graph.XRange, 9);
+
+            graph.MarkerResults.XUnit = XUnitType.Time;
+            graph.Markers[0].TraceData = graph.Traces[0];
+            graph.Markers[0].Mode = MarkerMode.Normal;
+            graph.Markers[0].X = 0.001;
+            GraphHost.Layout(graph);
+            Assert.Contains("ms", graph.MarkerResults.FirstLine.FormatedString);
+        }
+
+        [Fact]
+        public void YLabelsFollowTheChosenUnit()
+        {
+            SpectralGraph graph = GraphHost.Spectrum();
+            graph.Graticule.AutoYAxisUnitConversion = true;
+
+            graph.YUnitConversion.CurrentUnit = YUnitType.Watt;
+            GraphHost.Layout(graph);
+            Assert.Equal("1.00 mW", graph.Graticule.YSideAnnotation[0].FormatedString);
+
+            graph.YUnitConversion.CurrentUnit = YUnitType.volt;
+            GraphHost.Layout(graph);
+            Assert.Equal("224 mV", graph.Graticule.YSideAnnotation[0].FormatedString);
+
+            graph.YUnitConversion.CurrentUnit = YUnitType.dBm;
+            GraphHost.Layout(graph);
+            Assert.Equal("-12.0", graph.Graticule.YSideAnnotation[1].FormatedString);
+        }
+
+        [Fact]
+        public void UnitSpellingsAndKindsAgree()
+        {
+            UnitConversion units = new UnitConversion();
+
+            Assert.Equal(YUnitType.dBm, YUnitType.Dbm);
+            Assert.True(units.IsLinUnit(YUnitType.W));
+            Assert.True(units.IsLogUnit(YUnitType.DbuVm));
+            Assert.True(units.IsPowerUnit(YUnitType.DbmV));
+            Assert.False(units.IsPowerUnit(YUnitType.dBW));
+            Assert.Equal(YUnitType.dBuV, units.ConvertToYUnitType(units.ConvertToAntennaAmplitudeUnit(YUnitType.dBuV)));
+            Assert.Equal(YUnitType.dBm, units.ConvertToYUnitType(units.ConvertToAntennaAmplitudeUnit(YUnitType.Tesla)));
+        }
+
+        [Fact]
+        public void ATimeDomainGraphLabelsItsXAxisInTime()
+        {
+            TimeDomainGraph graph = GraphHost.OnForm(new TimeDomainGraph());
+            graph.SetUpXRange(0, 0.0042);
+
+            Assert.Equal("0 s", (graph.XLeftText.Value + " " + graph.XLeftText.Unit));
+            Assert.Equal(4.2, graph.XRightText.Value, 9);
+            Assert.Equal("ms", graph.XRightText.Unit);
+
+            graph.SetUpXRange(-2.5e-6, 3e-9);
+            Assert.Equal("µs", graph.XLeftText.Unit);
+            Assert.Equal(-2.5, graph.XLeftText.Value, 9);
+            Assert.Equal("ns", graph.XRightText.Unit);
+        }
+
+        [Fact]
+        public void TheSweepIndicatorStandsAtTheSweptFractionOfASlowSweep()
+        {
+            SpectralGraph graph = GraphHost.OnForm(new SpectralGraph());
+            graph.StartFreq = 1e9;
+            graph.StopFreq = 2e9;
+            graph.SweepTime = 1;
+            graph.Traces[0].Update(1e9, 1e6, GraphHost.Peak(1000, 400), 1000, 250);
+
+            GraphHost.Layout(graph);
+
+            Rectangle grid = graph.Graticule.DrawArea;
+            Assert.Equal(grid.Left + grid.Width / 4, graph.Indicator.XPosition);
+            Assert.Equal(grid.Bottom, graph.Indicator.YPosition);
+
+            graph.SweepTime = 0.5;
+            GraphHost.Layout(graph);
+            Assert.False(graph.Indicator.Visible);
+        }
+    }
+}
