@@ -1,0 +1,130 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using Agilent.SA.Graph;
+using Agilent.SA.Spectrum;
+using Agilent.SA.Types;
+using Xunit;
+
+namespace Graph.Tests
+{
+    /// <summary>G4: markers, their readout, selection by click, dragging, N dB pairs.</summary>
+    public class MarkerTests
+    {
+        private static SpectralGraph WithMarkers(params int[] indexes)
+        {
+            SpectralGraph graph = GraphHost.Spectrum();
+            for (int i = 0; i < indexes.Length; i++)
+            {
+                graph.Markers[i].TraceData = graph.Traces[0];
+                graph.Markers[i].Mode = MarkerMode.Normal;
+                graph.Markers[i].XIndex = indexes[i];
+            }
+            return graph;
+        }
+
+        /// <summary>Raises a WinForms event on the engine control the way the window system does.</summary>
+        private static void Raise(SpectralGraph graph, string method, EventArgs e)
+        {
+            Control control = graph;
+            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null)
+                .Invoke(control, new object[] { e });
+        }
+
+        [Fact]
+        public void AMarkerOnThePeakReadsThePeaksFrequencyAndAmplitude()
+        {
+            SpectralGraph graph = WithMarkers(400);
+
+            GraphHost.Layout(graph);
+
+            Assert.Equal(1.4e9, graph.Markers[0].X);
+            Assert.Equal(-20, graph.Markers[0].Y, 3);
+            Assert.Equal("Mkr1 1.4 GHz", graph.MarkerReadOut.FirstLineText.FormatedString.Trim().Replace("  ", " "));
+            Assert.Equal("-20 dBm", graph.MarkerReadOut.SecondLineText.FormatedString.Trim());
+        }
+
+        [Fact]
+        public void ADeltaMarkerReadsTheDifferencesToItsReference()
+        {
+            SpectralGraph graph = WithMarkers(400, 600);
+            graph.Markers[0].Mode = MarkerMode.Delta;
+            graph.SelectedMarker = 1;
+
+            GraphHost.Layout(graph);
+
+            Assert.Equal("ΔMkr1 -200 MHz", graph.MarkerReadOut.FirstLineText.FormatedString.Trim().Replace("  ", " "));
+            Assert.Equal("70 dB", graph.MarkerReadOut.SecondLineText.FormatedString.Trim());
+        }
+
+        [Fact]
+        public void AClickOnAnotherMarkerSelectsIt()
+        {
+            SpectralGraph graph = WithMarkers(400, 600);
+            graph.SelectedMarker = 1;
+            GraphHost.Layout(graph);
+            bool told = false;
+            graph.SelectMarkerNumChanged += (s, e) => told = true;
+
+            Point at = graph.Markers[1].GetLocation(graph.Coordinate);
+            Raise(graph, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, at.X + 2, at.Y + 2, 0));
+
+            Assert.Equal(2, graph.SelectedMarker);
+            Assert.True(told);
+        }
+
+        [Fact]
+        public void ADragOverTheGraphMovesTheSelectedMarkerAlongTheTrace()
+        {
+            SpectralGraph graph = WithMarkers(400);
+            GraphHost.Layout(graph);
+            Rectangle grid = graph.Graticule.DrawArea;
+
+            Point screen = ((Control)graph).PointToScreen(new Point(grid.Left + grid.Width * 7 / 10, grid.Top + 10));
+            Raise(graph, "OnDragOver", new DragEventArgs(new DataObject(DataFormats.Bitmap, new Bitmap(1, 1)), 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+
+            DynamicMarker marker = graph.Markers[0];
+            Assert.InRange(marker.XIndex, 695, 705);
+            Assert.Equal(graph.Traces[0].RawData[marker.XIndex].Y, marker.Y, 3);
+            Assert.True(marker.DrawVLine);
+        }
+
+        [Fact]
+        public void BandFunctionsReadInDensityUnits()
+        {
+            ResultDisplay result = new ResultDisplay { YUnitConvert = new UnitConversion() };
+            result.SelectMarkerText.BFMode = BandFunctionType.Density;
+            result.SetYUnit(true);
+            Assert.Equal("dBm/Hz", result.Result.Unit);
+
+            result.YUnitConvert.CurrentUnit = YUnitType.volt;
+            result.SelectMarkerText.UnitType = YUnitType.volt;
+            result.SetYUnit(true);
+            Assert.Equal("V/√Hz", result.Result.Unit);
+
+            result.SetYUnit(false);
+            Assert.Equal("V", result.Result.Unit);
+        }
+
+        [Fact]
+        public void AnNdBPairIsDrawnAtItsTwoPoints()
+        {
+            SpectralGraph graph = GraphHost.Spectrum();
+            PairMarker pair = graph.NdBPts.Items[0];
+            pair.Left = new PointDStr(1.35e9, -23);
+            pair.Right = new PointDStr(1.45e9, -23);
+            pair.Valid = true;
+            pair.Visible = true;
+            pair.Label1.FormatedString = "NdB";
+
+            using (Bitmap bitmap = GraphHost.Paint(graph))
+            {
+                Point left = graph.Coordinate.Transform(new PointDStr(1.35e9, -23));
+                Point right = graph.Coordinate.Transform(new PointDStr(1.45e9, -23));
+                Assert.True(GraphHost.CountPixels(bitmap, new Rectangle(left.X - 8, left.Y - 8, 16, 16), Color.White) > 5);
+                Assert.True(GraphHost.CountPixels(bitmap, new Rectangle(right.X - 8, right.Y - 8, 16, 16), Color.White) > 5);
+            }
+        }
+    }
+}
