@@ -1,6 +1,6 @@
 // Stand-in for the instrument framework's parameter system (Keysight.SA.Data): the amplitude
-// parameter that formats a value in the chosen amplitude unit, and the parameter interfaces the
-// graph takes from its host.
+// parameter that formats a value in the chosen amplitude unit, the frequency parameter, the
+// parameter interfaces the library takes from its host, and the external mixer setup.
 using System;
 using System.Globalization;
 
@@ -92,6 +92,38 @@ namespace Keysight.SA.Data
         public double Value { get; set; } = 50;
     }
 
+    /// <summary>Writes numbers as "{0:A&lt;n&gt;}" asks: n significant digits, an SI prefix where asked, then a space.</summary>
+    internal static class Engineering
+    {
+        public static int Digits(string format)
+        {
+            int digits = 3;
+            int at = format == null ? -1 : format.IndexOf(":A", StringComparison.Ordinal);
+            if (at >= 0)
+            {
+                int end = at + 2;
+                while (end < format.Length && char.IsDigit(format[end])) end++;
+                int.TryParse(format.Substring(at + 2, end - at - 2), out digits);
+            }
+            return Math.Max(1, digits);
+        }
+
+        public static string Format(double value, int digits, bool withPrefix)
+        {
+            string prefix = "";
+            if (withPrefix && value != 0)
+            {
+                string[] prefixes = { "p", "n", "µ", "m", "", "k", "M", "G", "T" };
+                int step = Math.Max(-4, Math.Min(4, (int)Math.Floor(Math.Log10(Math.Abs(value)) / 3)));
+                value /= Math.Pow(1000, step);
+                prefix = prefixes[step + 4];
+            }
+            double magnitude = Math.Abs(value);
+            int integerDigits = magnitude < 1 ? 1 : (int)Math.Floor(Math.Log10(magnitude)) + 1;
+            return value.ToString("F" + Math.Max(0, digits - integerDigits), CultureInfo.InvariantCulture) + " " + prefix;
+        }
+    }
+
     /// <summary>
     /// An amplitude held in InternalUnit. FormattedValue converts it to AmplitudeUnit.Value at
     /// Impedance and writes it with the significant digits that FormatString's "{0:A&lt;n&gt;}" asks
@@ -112,33 +144,8 @@ namespace Keysight.SA.Data
             {
                 AntennaAmplitudeUnit unit = AmplitudeUnit.Value;
                 double shown = FromWatts(ToWatts(Value, InternalUnit), unit);
-                int digits = 3;
-                int at = FormatString.IndexOf(":A", StringComparison.Ordinal);
-                if (at >= 0)
-                {
-                    int end = at + 2;
-                    while (end < FormatString.Length && char.IsDigit(FormatString[end])) end++;
-                    int.TryParse(FormatString.Substring(at + 2, end - at - 2), out digits);
-                }
-                string prefix = "";
-                if (IsLinear(unit) && shown != 0)
-                {
-                    string[] prefixes = { "p", "n", "µ", "m", "", "k", "M" };
-                    int step = (int)Math.Floor(Math.Log10(Math.Abs(shown)) / 3);
-                    step = Math.Max(-4, Math.Min(2, step));
-                    shown /= Math.Pow(1000, step);
-                    prefix = prefixes[step + 4];
-                }
-                return Significant(shown, Math.Max(1, digits)) + " " + prefix + UnitName(unit);
+                return Engineering.Format(shown, Engineering.Digits(FormatString), IsLinear(unit)) + UnitName(unit);
             }
-        }
-
-        private static string Significant(double value, int digits)
-        {
-            double magnitude = Math.Abs(value);
-            int integerDigits = magnitude < 1 ? 1 : (int)Math.Floor(Math.Log10(magnitude)) + 1;
-            int decimals = Math.Max(0, digits - integerDigits);
-            return value.ToString("F" + decimals, CultureInfo.InvariantCulture);
         }
 
         private static bool IsLinear(AntennaAmplitudeUnit unit)
@@ -215,5 +222,59 @@ namespace Keysight.SA.Data
                 default: return unit;
             }
         }
+    }
+
+    public interface IFrequencyParameter
+    {
+        double Value { get; set; }
+        double MinValue { get; }
+        double MaxValue { get; }
+        string FormattedValue { get; }
+    }
+
+    /// <summary>A frequency in Hz within MinValue..MaxValue, written as FormatString asks ("{0:A4}Hz" gives "1.500 GHz").</summary>
+    public class FrequencyParameter : IFrequencyParameter, ISetting, IDataObject
+    {
+        public double Value { get; set; }
+        public double MinValue { get; set; }
+        public double MaxValue { get; set; } = double.MaxValue;
+        public string Key { get; set; }
+        public string FormatString { get; set; } = "{0:A4}Hz";
+
+        public string FormattedValue
+        {
+            get
+            {
+                int end = FormatString.IndexOf('}');
+                return Engineering.Format(Value, Engineering.Digits(FormatString), true) + (end < 0 ? "" : FormatString.Substring(end + 1).Trim());
+            }
+        }
+    }
+
+    public interface IIntParameter
+    {
+        int Value { get; }
+    }
+
+    public interface IListParameter
+    {
+        System.Collections.Generic.IEnumerable<double> Value { get; }
+    }
+
+    public interface IListParameterArray
+    {
+        IListParameter this[int index] { get; }
+    }
+}
+
+namespace Agilent.SAPhysics.ExternalMixing
+{
+    /// <summary>The external mixer's bands: harmonic, LO doubler and frequency range of each.</summary>
+    public class MixerSetup
+    {
+        public int[] Harmonic { get; set; }
+        public bool[] LODoubler { get; set; }
+        public double[] MinFreq { get; set; }
+        public double[] MaxFreq { get; set; }
     }
 }

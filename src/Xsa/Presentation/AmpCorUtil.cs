@@ -1,6 +1,5 @@
 using Agilent.SA.InstInterfaces;
 using Agilent.SA.Types;
-using Keysight.Ccl.Api;
 using Keysight.SA.Data;
 using System;
 using System.Linq;

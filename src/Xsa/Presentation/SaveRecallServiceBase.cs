@@ -6,17 +6,12 @@ using System.Threading;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Collections;
 using System.Globalization;
-using Agilent.SA.External;
 using Agilent.SA.Application;
-using Agilent.SA.UI;
-using Agilent.SA.Instrument;
 using Agilent.SA.Diagnostic;
 using Agilent.SA.Serialize;
 using Agilent.SA.Types;
 using Agilent.SA.Utils;
-using Agilent.SA.SystemInternal;
 using Agilent.SA.InstInterfaces;
-using Keysight.Ccl.Api;
 using System.Threading.Tasks;
 
 namespace Xsa.Presentation
