@@ -107,5 +107,34 @@ namespace Graph.Tests
                 Assert.Equal(0, GraphHost.CountPixels(bitmap, new Rectangle(grid.Left, grid.Top, grid.Width - 20, grid.Height), Color.Orange));
             }
         }
+    
+        [Fact]
+        public void AHorizontalLineLabelIsRightAlignedAtTheLinesEnd()
+        {
+            SpectralGraph graph = GraphHost.Spectrum();
+            graph.TrigLevelLine.Value = -30;
+            graph.TrigLevelLine.Visible = true;
+
+            GraphHost.Layout(graph);
+
+            Assert.Equal(graph.Coordinate.HorzIntRange.RangeEnd, graph.TrigLevelLine.Label.Width);
+        }
+
+        [Fact]
+        public void AnOffScreenVerticalLinesArrowHangsBelowTheTopOfThePlot()
+        {
+            SpectralGraph graph = GraphHost.Spectrum();
+            graph.Graticule.XMarginLeft = 250;
+            graph.TrigTimeLine.LineColor = Color.Orange;
+            graph.TrigTimeLine.Visible = true;
+            graph.TrigTimeLine.Value = 0.5e9;
+
+            using (Bitmap bitmap = GraphHost.Paint(graph))
+            {
+                int y = graph.Coordinate.VertIntRange.RangeBegin + 60;
+                int x = graph.Coordinate.HorzIntRange.RangeBegin;
+                Assert.True(GraphHost.CountPixels(bitmap, new Rectangle(x, y - 5, 20, 11), Color.Orange) > 10);
+            }
+        }
     }
 }

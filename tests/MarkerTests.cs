@@ -126,5 +126,24 @@ namespace Graph.Tests
                 Assert.True(GraphHost.CountPixels(bitmap, new Rectangle(right.X - 8, right.Y - 8, 16, 16), Color.White) > 5);
             }
         }
+    
+        [Fact]
+        public void NdBLabelsStandRightOfThePairUnlessNearTheRightEdge()
+        {
+            SpectralGraph graph = GraphHost.Spectrum();
+            PairMarker pair = graph.NdBPts.Items[0];
+            pair.Valid = true;
+            pair.Visible = true;
+
+            pair.Left = new PointDStr(1.1e9, -50);
+            pair.Right = new PointDStr(1.2e9, -50);
+            GraphHost.Layout(graph);
+            Assert.True(pair.Label1.X > graph.Coordinate.XTransform(1.2e9));
+
+            pair.Left = new PointDStr(1.9e9, -50);
+            pair.Right = new PointDStr(1.95e9, -50);
+            GraphHost.Layout(graph);
+            Assert.True(pair.Label1.X < graph.Coordinate.XTransform(1.95e9));
+        }
     }
 }

@@ -189,6 +189,8 @@ namespace Graph.Tests
 
             Assert.Equal(File("layout.screen"), path);
             Assert.Equal("Spectrum", views.Layout["Window"]);
+            Assert.Equal(1, m_dialogs.SavingShown);
+            Assert.Equal(1, m_dialogs.SavingCleared);
             Assert.False(m_service.DoRecallScreenConfigFromFile(File("none.screen")));
             Assert.Equal("Invalid file name", Messages(true).Last().Message);
         }

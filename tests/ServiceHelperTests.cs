@@ -57,6 +57,22 @@ namespace Graph.Tests
         }
 
         [Fact]
+        public void AnErrorRepeatedTwiceIsCountedTwice()
+        {
+            MessageService messages = new MessageService();
+            InstrumentServiceProvider.AddService(typeof(IMessageService), messages);
+            messages.PostErrorMsg(ScpiStatusNumber.SaveRecallBadFile, "bad file");
+            messages.PostErrorMsg(ScpiStatusNumber.SaveRecallBadFile, "bad file");
+            messages.PostErrorMsg(ScpiStatusNumber.SaveRecallBadFile, "bad file");
+            messages.PostErrorMsg(ScpiStatusNumber.SettingsConflict, "conflict");
+
+            SystemErrorsHelper helper = new SystemErrorsHelper();
+            helper.UpdateErrorHistoryItems();
+
+            Assert.Equal(new[] { "232x2", "1232x2", "221x1" }, helper.ErrorHistoryItems.Select(e => e.Item.Id + "x" + e.RptCount));
+        }
+
+        [Fact]
         public void AnEmptyErrorListGivesNoItems()
         {
             InstrumentServiceProvider.AddService(typeof(IMessageService), new MessageService());

@@ -4,6 +4,7 @@ using Agilent.SA.Graph;
 using Agilent.SA.Spectrum;
 using Keysight.NativeMemory.Arrays;
 using Keysight.SA.Data;
+using Xsa.Presentation.DrawEngineBase;
 using Xunit;
 using Engine = Agilent.SA.Graph.DrawEngine;
 
@@ -124,10 +125,30 @@ namespace Graph.Tests
 
             Assert.InRange(graph.CData[0].Count, 2000, 4000);
             Assert.Equal(-20, System.Linq.Enumerable.Max(graph.CData[0].DataAsSet), 3);
+            Assert.Equal(1e9, graph.CData[0].XFirst);
 
             graph.AutoDecimationOn = false;
             graph.Traces[0].Update(1e9, 1e5, new SAListValue<float>(samples, 0, samples.Length), samples.Length, samples.Length);
             Assert.Equal(10001, graph.CData[0].Count);
+        }
+
+        [Fact]
+        public void ADecimatedTraceKeepsItsFrequencies()
+        {
+            SpectralGraph graph = Empty();
+            graph.StartFreq = 1.5e9;
+            graph.AutoDecimationOn = true;
+            float[] samples = GraphHost.Peak(10001, 7000);
+            NativeArray<float> native = new NativeArray<float>(samples.Length);
+            for (int i = 0; i < samples.Length; i++) native[i] = samples[i];
+
+            graph.Traces[0].Update(1e9, 1e5, new NativeSingleListValue(native), samples.Length, samples.Length);
+
+            Trace engine = graph.CData[0];
+            Assert.Equal(1.5e9, engine.XFirst, 0);
+            double[] y = engine.DataAsSet;
+            int peak = System.Array.IndexOf(y, System.Linq.Enumerable.Max(y));
+            Assert.InRange(engine.XFirst + peak * engine.XDelta, 1.699e9, 1.701e9);
         }
 
         [Fact]

@@ -176,6 +176,26 @@ namespace Graph.Tests
         }
 
         [Fact]
+        public void TheStandAloneGridDrawsLogarithmicYLinesForTheYRange()
+        {
+            using (Bitmap bitmap = new Bitmap(220, 320))
+            using (Graphics g = Graphics.FromImage(bitmap))
+            using (Pen pen = new Pen(Color.Red))
+            {
+                GraphUtils.DrawGraticuleGrid(g, pen, 1, 1, 200, 300, 10, 10, 10, 1000, 2.5, 500, 10, false, true);
+                double spacing = 300 / (Math.Log10(500) - Math.Log10(2.5));
+                double[] lines = { 3, 4, 5, 6, 7, 8, 9, 10, 20, 50, 90, 100, 200, 300, 400, 500 };
+                foreach (double value in lines)
+                {
+                    int y = (int)Math.Round(10 + 300 - (Math.Log10(value) - Math.Log10(2.5)) * spacing);
+                    Assert.True(bitmap.GetPixel(15, y).ToArgb() == Color.Red.ToArgb(), "no line at " + value);
+                }
+                int between = (int)Math.Round(10 + 300 - (Math.Log10(2.75) - Math.Log10(2.5)) * spacing);
+                Assert.NotEqual(Color.Red.ToArgb(), bitmap.GetPixel(15, between).ToArgb());
+            }
+        }
+
+        [Fact]
         public void TheDecimationWindowCoversThePartOfTheTraceInView()
         {
             GraphUtils.DecimationParameters before = GraphUtils.GetDecimationParameters(10, 1, 100, 0, 50);

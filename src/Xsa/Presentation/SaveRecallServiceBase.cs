@@ -2161,6 +2161,7 @@ namespace Xsa.Presentation
 
 			if (exception != null)
 				ExamineException(exception);
+            _savePresentation.ClearSavingState();
 		}
 		#endregion // Screen Config Save
 

@@ -143,7 +143,7 @@ namespace Xsa.Presentation {
                                     repLine = true;
                                 }
                             } else { // one of its repeats
-                                if (tmpErr) {
+                                if (tmpErr || (tmpRep && currErrId == nextErrId)) {
                                     // A repeat only counts when its id is exactly the preceding
                                     // error id plus 1000; otherwise the held error and this item
                                     // are emitted separately.

@@ -941,7 +941,7 @@ namespace Agilent.SA.Graph
                 int numPointToDisplay = (int)(Math.Min(paras.ActualNumPoints, numValidPoints) / decimationFactor);
                 // Example: 8000 visible points reduced by a factor of 2 gives 4000 points, each 2
                 // * xDelta apart.
-                Update(paras.DecimationOffset, xDelta * decimationFactor, m_yPosAfterDecimation, validNumPointAfterDecimation, numPointToDisplay);
+                Update(xFirst + paras.DecimationOffset, xDelta * decimationFactor, m_yPosAfterDecimation, validNumPointAfterDecimation, numPointToDisplay);
             }
             else
             {
@@ -977,7 +977,7 @@ namespace Agilent.SA.Graph
                                                                 _nativeYPosAfterDecimation, 0, _nativeYPosAfterDecimation.Length, out decimationFactor);
                 decimationFactor = decimationFactor < 1 ? 1 : decimationFactor;
                 int numPointToDisplay = (int)(Math.Min(paras.ActualNumPoints, numValidPoints) / decimationFactor);
-                Update(paras.DecimationOffset, xDelta * decimationFactor, _nativeYPosAfterDecimation, validNumPointAfterDecimation, numPointToDisplay);
+                Update(xFirst + paras.DecimationOffset, xDelta * decimationFactor, _nativeYPosAfterDecimation, validNumPointAfterDecimation, numPointToDisplay);
             }
             else
             {

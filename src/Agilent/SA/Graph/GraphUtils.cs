@@ -120,7 +120,7 @@ namespace Agilent.SA.Graph
                         }
 
 
-                        for (int counterj = ((int)Math.Ceiling(GetNormalizedValue(xRangeBegin, xRangeDecadeUnitIsLog)) + 1); counterj < 10; ++counterj)
+                        for (int counterj = ((int)Math.Ceiling(GetNormalizedValue(yRangeBegin)) + 1); counterj < 10; ++counterj)
                         {
                             // Each step is the log gap between neighbouring mantissas. For
                             // example, 2 to 3 is log10(1.5), about 0.176 decade.
@@ -160,7 +160,7 @@ namespace Agilent.SA.Graph
 
                             for (
                                 int counterj = 2;
-                                counterj <= (int)Math.Floor(GetNormalizedValue(xRangeEnd, xRangeDecadeUnitIsLog));
+                                counterj <= (int)Math.Floor(GetNormalizedValue(yRangeEnd));
                                 ++counterj)
                             {
                                 py -= (Math.Log10(counterj) - Math.Log10(counterj - 1)) * spacing;

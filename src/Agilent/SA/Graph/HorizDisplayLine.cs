@@ -33,11 +33,11 @@ namespace Agilent.SA.Graph
 			if (_label.Y < top) _label.Y = top;
 			else if (_label.Y > bottom) _label.Y = bottom;
 
-			// With X forced negative the branch below always runs, so the label width always spans
-			// from the left edge to the right end of the line.
+			// X is kept at 0 or more, so the reset puts it at the left edge and the branch below
+			// always runs: the label width spans from the left edge to the right end of the line.
 			_label.X = -2;		// reset
 
-			if (_label.X < 0)	//make sure to show it unclipped.
+			if (_label.X <= 0)	//make sure to show it unclipped.
 			{
                 // X to the very left edge.
 				_label.Width = pt.X;
@@ -121,7 +121,7 @@ namespace Agilent.SA.Graph
                         m_offscreenArrow.XPos = map.HorzIntRange.RangeEnd - 3; 
                     }
                     // A bit lower to allow room for the label later. Since all lines overlap at zero time, only the front one is properly labelled
-                    m_offscreenArrow.YPos = map.HorzIntRange.RangeBegin + m_arrowYOffset;
+                    m_offscreenArrow.YPos = map.VertIntRange.RangeBegin + m_arrowYOffset;
                     m_offscreenArrow.On = true;
                     m_offscreenArrow.DrawSymbol(map, g);
                     // Nothing else is drawn for an off-screen line.

@@ -121,7 +121,7 @@ namespace Agilent.SA.Graph
 			m_label2.Visible = true;
 
 			int right;
-			m.DrawArea.GetTop(out right);
+			m.DrawArea.GetRight(out right);
 			// Past 85% of this bound, the labels are drawn right-aligned to the left of the symbol
 			// so they stay on screen.
 			if (loc.X > (right * .85f))
