@@ -9,19 +9,6 @@ namespace Graph.Tests
     /// <summary>G7 carrier and sub-block annotations, G8 colour themes.</summary>
     public class AnnotationAndThemeTests
     {
-        private static int Changed(Bitmap before, Bitmap after, Rectangle area)
-        {
-            int count = 0;
-            for (int x = area.Left; x < area.Right; x++)
-            {
-                for (int y = area.Top; y < area.Bottom; y++)
-                {
-                    if (before.GetPixel(x, y) != after.GetPixel(x, y)) count++;
-                }
-            }
-            return count;
-        }
-
         private static Rectangle Column(SpectralGraph graph, double frequency)
         {
             Rectangle grid = graph.Graticule.DrawArea;
@@ -40,9 +27,9 @@ namespace Graph.Tests
                 graph.CarrierInfos.Visible = true;
                 using (Bitmap after = GraphHost.Paint(graph))
                 {
-                    Assert.True(Changed(before, after, Column(graph, 1.5e9)) > 20);
-                    Assert.True(Changed(before, after, Column(graph, 1.7e9)) > 20);
-                    Assert.Equal(0, Changed(before, after, Column(graph, 1.6e9)));
+                    Assert.True(GraphHost.ChangedPixels(before, after, Column(graph, 1.5e9)) > 20);
+                    Assert.True(GraphHost.ChangedPixels(before, after, Column(graph, 1.7e9)) > 20);
+                    Assert.Equal(0, GraphHost.ChangedPixels(before, after, Column(graph, 1.6e9)));
                 }
             }
         }
@@ -58,8 +45,8 @@ namespace Graph.Tests
                 graph.SubBlockInfoCollection.Visible = true;
                 using (Bitmap after = GraphHost.Paint(graph))
                 {
-                    Assert.True(Changed(before, after, Column(graph, 1.7e9)) > 50);
-                    Assert.Equal(0, Changed(before, after, Column(graph, 1.3e9)));
+                    Assert.True(GraphHost.ChangedPixels(before, after, Column(graph, 1.7e9)) > 50);
+                    Assert.Equal(0, GraphHost.ChangedPixels(before, after, Column(graph, 1.3e9)));
                 }
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using Agilent.SA.Graph;
 using Agilent.SA.Spectrum;
@@ -72,6 +73,33 @@ namespace Graph.Tests
                 }
             }
             return count;
+        }
+
+        public static int ChangedPixels(Bitmap before, Bitmap after, Rectangle area)
+        {
+            int count = 0;
+            for (int x = area.Left; x < area.Right; x++)
+            {
+                for (int y = area.Top; y < area.Bottom; y++)
+                {
+                    if (before.GetPixel(x, y) != after.GetPixel(x, y)) count++;
+                }
+            }
+            return count;
+        }
+
+        /// <summary>Raises a WinForms event on a control the way the window system does, through its protected On... method.</summary>
+        public static void Raise(Control control, string method, EventArgs e)
+        {
+            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null)
+                .Invoke(control, new object[] { e });
+        }
+
+        /// <summary>Drags a marker symbol over the control to a point of its client area.</summary>
+        public static void DragOver(Control control, Point client)
+        {
+            Point screen = control.PointToScreen(client);
+            Raise(control, "OnDragOver", new DragEventArgs(new DataObject(DataFormats.Bitmap, new Bitmap(1, 1)), 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy));
         }
     }
 }

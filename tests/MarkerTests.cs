@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using Agilent.SA.Graph;
 using Agilent.SA.Spectrum;
@@ -22,14 +21,6 @@ namespace Graph.Tests
                 graph.Markers[i].XIndex = indexes[i];
             }
             return graph;
-        }
-
-        /// <summary>Raises a WinForms event on the engine control the way the window system does.</summary>
-        private static void Raise(SpectralGraph graph, string method, EventArgs e)
-        {
-            Control control = graph;
-            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null)
-                .Invoke(control, new object[] { e });
         }
 
         [Fact]
@@ -68,7 +59,7 @@ namespace Graph.Tests
             graph.SelectMarkerNumChanged += (s, e) => told = true;
 
             Point at = graph.Markers[1].GetLocation(graph.Coordinate);
-            Raise(graph, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, at.X + 2, at.Y + 2, 0));
+            GraphHost.Raise(graph, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, at.X + 2, at.Y + 2, 0));
 
             Assert.Equal(2, graph.SelectedMarker);
             Assert.True(told);
@@ -81,8 +72,7 @@ namespace Graph.Tests
             GraphHost.Layout(graph);
             Rectangle grid = graph.Graticule.DrawArea;
 
-            Point screen = ((Control)graph).PointToScreen(new Point(grid.Left + grid.Width * 7 / 10, grid.Top + 10));
-            Raise(graph, "OnDragOver", new DragEventArgs(new DataObject(DataFormats.Bitmap, new Bitmap(1, 1)), 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+            GraphHost.DragOver(graph, new Point(grid.Left + grid.Width * 7 / 10, grid.Top + 10));
 
             DynamicMarker marker = graph.Markers[0];
             Assert.InRange(marker.XIndex, 695, 705);

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using Agilent.SA.Graph;
 using Agilent.SA.Spectrum;
@@ -20,19 +19,6 @@ namespace Graph.Tests
             return graph;
         }
 
-        private static int Changed(Bitmap before, Bitmap after, Rectangle area)
-        {
-            int count = 0;
-            for (int x = area.Left; x < area.Right; x++)
-            {
-                for (int y = area.Top; y < area.Bottom; y++)
-                {
-                    if (before.GetPixel(x, y) != after.GetPixel(x, y)) count++;
-                }
-            }
-            return count;
-        }
-
         [Theory]
         [InlineData(FmtTriggerMask.FmtTriggerMaskFail, true, false)]
         [InlineData(FmtTriggerMask.FmtTriggerMaskPass, false, true)]
@@ -50,8 +36,8 @@ namespace Graph.Tests
                     int x = map.XTransform(1.6e9);
                     Rectangle aboveUpper = Rectangle.FromLTRB(x, map.YTransform(-5), x + 20, map.YTransform(-10));
                     Rectangle belowLower = Rectangle.FromLTRB(x, map.YTransform(-100), x + 20, map.YTransform(-110));
-                    Assert.Equal(failFilled, Changed(before, after, aboveUpper) > 50);
-                    Assert.Equal(passFilled, Changed(before, after, belowLower) > 50);
+                    Assert.Equal(failFilled, GraphHost.ChangedPixels(before, after, aboveUpper) > 50);
+                    Assert.Equal(passFilled, GraphHost.ChangedPixels(before, after, belowLower) > 50);
                 }
             }
         }
@@ -71,10 +57,7 @@ namespace Graph.Tests
             Assert.True(mask.WithinMarker(point));
             Assert.Equal(1, mask.SelectedMarker);
 
-            Control control = graph;
-            Point screen = control.PointToScreen(new Point(point.X, graph.Coordinate.YTransform(-40)));
-            typeof(Control).GetMethod("OnDragOver", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(control, new object[] { new DragEventArgs(new DataObject(DataFormats.Bitmap, new Bitmap(1, 1)), 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy) });
+            GraphHost.DragOver(graph, new Point(point.X, graph.Coordinate.YTransform(-40)));
 
             Assert.True(told);
             Assert.InRange(mask.UpperAmplValues[1], -42, -38);

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using Agilent.SA.Graph;
 using Agilent.SA.InstInterfaces;
@@ -42,12 +41,6 @@ namespace Graph.Tests
             return parameter;
         }
 
-        private static void Invoke(Control control, string method, EventArgs e)
-        {
-            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null)
-                .Invoke(control, new object[] { e });
-        }
-
         [Fact]
         public void TheBarGraphFillsFromItsLevelDownBetweenItsEdges()
         {
@@ -82,8 +75,8 @@ namespace Graph.Tests
                 bool told = false;
                 panel.OnThemeChanged += (s, e) => told = true;
 
-                Invoke(panel, "OnClick", EventArgs.Empty);
-                Invoke(panel, "OnDoubleClick", EventArgs.Empty);
+                GraphHost.Raise(panel, "OnClick", EventArgs.Empty);
+                GraphHost.Raise(panel, "OnDoubleClick", EventArgs.Empty);
                 panel.Theme = Themes.ThreeDM;
 
                 Assert.Same(form, container.Clicked);
@@ -107,9 +100,9 @@ namespace Graph.Tests
             InstrumentServiceProvider.AddService(typeof(IContainerForm), container);
             try
             {
-                Invoke(graph, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+                GraphHost.Raise(graph, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
                 Assert.Null(container.Clicked);
-                Invoke(graph, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
+                GraphHost.Raise(graph, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
                 Assert.Same(((Control)graph).Parent, container.DoubleClicked);
             }
             finally
@@ -126,7 +119,7 @@ namespace Graph.Tests
             grid.CurrentCell = grid[0, 0];
             Rectangle cell = grid.GetCellDisplayRectangle(0, 2, false);
 
-            Invoke(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, cell.X + 2, cell.Y + 2, 0));
+            GraphHost.Raise(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, cell.X + 2, cell.Y + 2, 0));
 
             Assert.Equal(0, grid.CurrentCell.RowIndex);
         }

@@ -167,9 +167,9 @@ namespace Agilent.SA.Graph.DrawEngine
         {
             get
             {
-                while (m_traces.Count <= index)
+                if (index >= Count)
                 {
-                    m_traces.Add(new Trace());
+                    Count = index + 1;
                 }
                 return m_traces[index];
             }
@@ -180,8 +180,11 @@ namespace Agilent.SA.Graph.DrawEngine
             get { return m_traces.Count; }
             set
             {
-                if (value > 0) { Trace grow = this[value - 1]; }
-                if (m_traces.Count > value) m_traces.RemoveRange(value, m_traces.Count - value);
+                while (m_traces.Count < value)
+                {
+                    m_traces.Add(new Trace());
+                }
+                m_traces.RemoveRange(value, m_traces.Count - value);
             }
         }
 
