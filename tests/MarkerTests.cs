@@ -37,6 +37,26 @@ namespace Graph.Tests
         }
 
         [Fact]
+        public void AFixedMarkerIsCentredOnItsPointAndANormalOneStandsAboveIt()
+        {
+            SpectralGraph graph = WithMarkers(400);
+            Color select = graph.Themes.SelectColor;
+            Point at = graph.Markers[0].DataLocation(graph.Coordinate);
+            Rectangle below = new Rectangle(at.X - 2, at.Y + 2, 5, 3);
+
+            graph.Markers[0].Mode = MarkerMode.Fixed;
+            using (Bitmap bitmap = GraphHost.Paint(graph))
+            {
+                Assert.Equal(15, GraphHost.CountPixels(bitmap, below, select));
+            }
+            graph.Markers[0].Mode = MarkerMode.Normal;
+            using (Bitmap bitmap = GraphHost.Paint(graph))
+            {
+                Assert.Equal(0, GraphHost.CountPixels(bitmap, below, select));
+            }
+        }
+
+        [Fact]
         public void ADeltaMarkerReadsTheDifferencesToItsReference()
         {
             SpectralGraph graph = WithMarkers(400, 600);
