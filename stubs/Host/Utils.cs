@@ -1,7 +1,6 @@
 // Stand-in for the instrument framework's utilities (Agilent.SA.Utils): debug asserts, the
 // message log and the DoubleArray copy helper.
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using Agilent.Common.MemoryManager;
 using Keysight.NativeMemory.Arrays;
@@ -25,21 +24,14 @@ namespace Agilent.SA.Utils
         }
     }
 
-    /// <summary>The instrument's message log; keeps what is published.</summary>
+    /// <summary>The instrument's message log, written to the trace listeners.</summary>
     public class MessageLogger
     {
         public static MessageLogger Instance { get; } = new MessageLogger();
 
-        private readonly List<string> m_entries = new List<string>();
-
-        public IList<string> Entries { get { return m_entries; } }
-
         public void PublishData(string message, EventLogEntryType type)
         {
-            lock (m_entries)
-            {
-                m_entries.Add(type + ": " + message);
-            }
+            Trace.WriteLine(type + ": " + message);
         }
 
         public void PublishException(string message, Exception exception)
