@@ -79,6 +79,7 @@ namespace Graph.Tests
             graph.YUnitConversion.CurrentUnit = YUnitType.Watt;
             GraphHost.Layout(graph);
             Assert.Equal("1.00 mW", graph.Graticule.YSideAnnotation[0].FormatedString);
+            Assert.Equal("1.00 fW", graph.Graticule.YSideAnnotation[10].FormatedString);
 
             graph.YUnitConversion.CurrentUnit = YUnitType.volt;
             GraphHost.Layout(graph);
@@ -87,6 +88,53 @@ namespace Graph.Tests
             graph.YUnitConversion.CurrentUnit = YUnitType.dBm;
             GraphHost.Layout(graph);
             Assert.Equal("-12.0", graph.Graticule.YSideAnnotation[1].FormatedString);
+        }
+
+        [Fact]
+        public void YLabelsOnALinearScaleAreTakenInVolts()
+        {
+            SpectralGraph graph = GraphHost.Spectrum();
+            graph.YScale = ScaleType.Lin;
+            graph.Coordinate.YMinLin = 0;
+            graph.Coordinate.YMaxLin = 1;
+            graph.Graticule.AutoYAxisUnitConversion = true;
+            graph.YUnitConversion.CurrentUnit = YUnitType.volt;
+
+            GraphHost.Layout(graph);
+
+            Assert.Equal("1.00 V", graph.Graticule.YSideAnnotation[0].FormatedString);
+            Assert.Equal("900 mV", graph.Graticule.YSideAnnotation[1].FormatedString);
+        }
+
+        [Fact]
+        public void ATraceAboveTheReferenceLevelStaysInsideTheGrid()
+        {
+            SpectralGraph graph = GraphHost.Spectrum();
+            float[] loud = GraphHost.Peak(1001, 400);
+            for (int i = 0; i < loud.Length; i++) loud[i] += 60;
+            graph.Traces[0].Update(1e9, 1e6, loud, 1001, 1001);
+
+            using (Bitmap bitmap = GraphHost.Paint(graph))
+            {
+                Rectangle grid = graph.Graticule.DrawArea;
+                Rectangle above = new Rectangle(0, 0, bitmap.Width, grid.Top - 1);
+                Assert.Equal(0, GraphHost.CountPixels(bitmap, above, graph.Traces[0].CurrentColor));
+            }
+        }
+
+        [Fact]
+        public void TheSweepTimeReadoutEndsInsideTheControl()
+        {
+            SpectralGraph graph = GraphHost.Spectrum();
+            graph.SweepTime = 0.01;
+            graph.NumPoints = 1001;
+
+            using (Bitmap bitmap = GraphHost.Paint(graph))
+            {
+                Rectangle grid = graph.Graticule.DrawArea;
+                Rectangle edge = new Rectangle(bitmap.Width - 3, grid.Bottom + 2, 3, bitmap.Height - grid.Bottom - 2);
+                Assert.Equal(0, GraphHost.CountPixels(bitmap, edge, graph.Annotation.XAxis.SweepTime.TextColor));
+            }
         }
 
         [Fact]
@@ -137,6 +185,31 @@ namespace Graph.Tests
             graph.SweepTime = 0.5;
             GraphHost.Layout(graph);
             Assert.False(graph.Indicator.Visible);
+        }
+
+        [Fact]
+        public void OnALogXAxisTheSweepIndicatorStandsAtTheLastSweptFrequency()
+        {
+            SpectralGraph graph = GraphHost.OnForm(new SpectralGraph());
+            graph.StartFreq = 1e9;
+            graph.StopFreq = 1e10;
+            graph.XScale = ScaleType.Log;
+            graph.SweepTime = 1;
+            double[] x = new double[1000];
+            for (int i = 0; i < x.Length; i++) x[i] = 1e9 * System.Math.Pow(10, i / 999.0);
+            float[] y = GraphHost.Peak(1000, 400);
+            BasicTrace trace = graph.Traces[0];
+            trace.StartFreq = 1e9;
+            trace.StopFreq = 1e10;
+
+            trace.Update(1e9, 9e6, y, 1000, 500);
+            GraphHost.Layout(graph);
+            Rectangle grid = graph.Graticule.DrawArea;
+            Assert.Equal(grid.Left + (int)System.Math.Round(System.Math.Log10(5.491) * grid.Width), graph.Indicator.XPosition);
+
+            trace.Update(x, System.Array.ConvertAll(y, v => (double)v), 1000, 500);
+            GraphHost.Layout(graph);
+            Assert.Equal(grid.Left + (int)System.Math.Round(499 / 999.0 * grid.Width), graph.Indicator.XPosition);
         }
     }
 }

@@ -133,7 +133,7 @@ namespace Graph.Tests
         }
 
         [Fact]
-        public void ADecimatedTraceKeepsItsFrequencies()
+        public void ADecimatedTraceKeepsItsFrequenciesAndFollowsTheSpan()
         {
             SpectralGraph graph = Empty();
             graph.StartFreq = 1.5e9;
@@ -149,6 +149,55 @@ namespace Graph.Tests
             double[] y = engine.DataAsSet;
             int peak = System.Array.IndexOf(y, System.Linq.Enumerable.Max(y));
             Assert.InRange(engine.XFirst + peak * engine.XDelta, 1.699e9, 1.701e9);
+
+            graph.StartFreq = 1.6e9;
+            Assert.Equal(1.6e9, graph.CData[0].XFirst, 0);
+        }
+
+        [Fact]
+        public void AYOnlyTraceTakesXAndYArraysOfTheSameLength()
+        {
+            SpectralGraph graph = Empty();
+            BasicTrace trace = graph.Traces[0];
+            trace.Update(1e9, 1e8, new float[] { -50, -40, -30, -40, -50 }, 5, 5);
+
+            trace.Update(new double[] { 1e9, 1.1e9, 1.2e9, 1.3e9, 1.4e9 }, new double[] { -50, -40, -30, -40, -50 });
+
+            Assert.Equal(1.3e9, trace.RawData[3].X, 0);
+        }
+
+        [Fact]
+        public void TracesDroppedByACountChangeNoLongerFollowTheScales()
+        {
+            SpectralGraph graph = Empty();
+            graph.NumOfTraces = 18;
+            graph.AutoDecimationOn = true;
+            float[] samples = GraphHost.Peak(10001, 4000);
+            graph.Traces[10].Update(1e9, 1e5, new SAListValue<float>(samples, 0, samples.Length), samples.Length, samples.Length);
+
+            graph.NumOfTraces = 4;
+            graph.StopFreq = 1.5e9;
+            graph.YScale = ScaleType.Lin;
+
+            Assert.Equal(4, graph.CData.Count);
+            GraphHost.Layout(graph);
+        }
+
+        [Fact]
+        public void EveryTraceIsDrawnOnceBeneathTheMathTrace()
+        {
+            SpectralGraph graph = Empty();
+            graph.NumOfTraces = 19;
+            graph.SelectedTrace = 19;
+            int[] order = ((Engine.DrawEngineCtl)graph).CDraw.Order;
+            Assert.Equal(System.Linq.Enumerable.Range(0, 19), System.Linq.Enumerable.OrderBy(order, i => i));
+            Assert.Equal(18, order[18]);
+
+            graph.NumOfTraces = 20;
+            graph.SelectedTrace = 1;
+            order = ((Engine.DrawEngineCtl)graph).CDraw.Order;
+            Assert.Equal(System.Linq.Enumerable.Range(0, 20), System.Linq.Enumerable.OrderBy(order, i => i));
+            Assert.Equal(new[] { 0, 18 }, new[] { order[18], order[19] });
         }
 
         [Fact]

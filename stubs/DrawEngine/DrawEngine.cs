@@ -619,10 +619,13 @@ namespace Agilent.SA.Graph.DrawEngine
             }
             float[] widths = CDraw.LineWidth;
             float width = (widths != null && index < widths.Length) ? widths[index] : DrawLineWidth;
+            GraphicsState state = g.Save();
+            g.IntersectClip(grid);
             using (Pen pen = new Pen(colors[index], width))
             {
                 g.DrawLines(pen, points);
             }
+            g.Restore(state);
         }
         #endregion
     }

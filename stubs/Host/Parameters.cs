@@ -113,10 +113,10 @@ namespace Keysight.SA.Data
             string prefix = "";
             if (withPrefix && value != 0)
             {
-                string[] prefixes = { "p", "n", "µ", "m", "", "k", "M", "G", "T" };
-                int step = Math.Max(-4, Math.Min(4, (int)Math.Floor(Math.Log10(Math.Abs(value)) / 3)));
+                string[] prefixes = { "a", "f", "p", "n", "µ", "m", "", "k", "M", "G", "T" };
+                int step = Math.Max(-6, Math.Min(4, (int)Math.Floor(Math.Log10(Math.Abs(value)) / 3)));
                 value /= Math.Pow(1000, step);
-                prefix = prefixes[step + 4];
+                prefix = prefixes[step + 6];
             }
             double magnitude = Math.Abs(value);
             int integerDigits = magnitude < 1 ? 1 : (int)Math.Floor(Math.Log10(magnitude)) + 1;

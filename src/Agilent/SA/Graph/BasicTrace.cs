@@ -63,6 +63,8 @@ namespace Agilent.SA.Graph
         // buffers holding decimated trace data
         private float[] m_yPosAfterDecimation;
         private NativeArray<float> _nativeYPosAfterDecimation;
+        // the native source of the last NativeSingleListValue update, decimated again on a new X range
+        private NativeSingleListValue m_nativeYPos;
 
         #endregion
 
@@ -101,11 +103,14 @@ namespace Agilent.SA.Graph
             m_parentCtl.XRangeChanged += new EventHandler(m_parentCtl_XRangeChanged);
         }
 
-        private void m_parentCtl_XRangeChanged(object sender, EventArgs e)
+        internal void m_parentCtl_XRangeChanged(object sender, EventArgs e)
         {
             if (m_parentCtl.AutoDecimationOn)
             {
-                Update(XFirst, XDelta, YPos, NumPoints, NumValidPoints);
+                if (m_nativeYPos != null)
+                    Update(XFirst, XDelta, m_nativeYPos, NumPoints, NumValidPoints);
+                else
+                    Update(XFirst, XDelta, YPos, NumPoints, NumValidPoints);
             }
         }
 
@@ -920,6 +925,7 @@ namespace Agilent.SA.Graph
             // the original data.
             XDelta = xDelta;
             YPos = yPos;
+            m_nativeYPos = null;
             NumPoints = numPoints;
             NumValidPoints = numValidPoints;
             if (m_parentCtl.AutoDecimationOn && numPoints > LENGTH_AFTER_DECIMATION)
@@ -961,6 +967,7 @@ namespace Agilent.SA.Graph
 
             XFirst = xFirst;
             XDelta = xDelta;
+            m_nativeYPos = yPos;
             NumPoints = numPoints;
             NumValidPoints = numValidPoints;
             if (m_parentCtl.AutoDecimationOn && numPoints > LENGTH_AFTER_DECIMATION)

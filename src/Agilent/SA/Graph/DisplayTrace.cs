@@ -225,9 +225,13 @@ namespace Agilent.SA.Graph
             get { return m_isYTraceOnly; }
 
             // Setting this does not allocate or release the X array, so setting it to false on a
-            // Y-only trace leaves X null.
+            // trace built Y-only leaves X null; an X array skipped by ReSize is brought to Length.
             [System.Diagnostics.DebuggerStepThrough]
-            set { m_isYTraceOnly = value; }
+            set
+            {
+                if (!value && m_xArray != null && m_xArray.Count != m_length) m_xArray.Resize(m_length);
+                m_isYTraceOnly = value;
+            }
         }
     }
 }

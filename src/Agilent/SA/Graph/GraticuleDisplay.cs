@@ -767,7 +767,7 @@ namespace Agilent.SA.Graph
                 // strings, and m_value is not filled.
                 _ySideAnnotGenerator.UpdateAnnotations(m_map.YScalePerDiv,
                                                         YDivision + 1,
-                                                        ScaleType.Log,
+                                                        m_map.YScale,
                                                         true,
                                                         false);
             }

@@ -99,11 +99,15 @@ namespace Agilent.SA.Graph
             get { return (m_traces.Length); }
             set
             {
-                // Changing the count rebuilds every trace and registers new YScaleChanged
-                // handlers, and handlers for the earlier traces are not removed here. Zero or
-                // negative counts are ignored.
+                // Changing the count rebuilds every trace; the earlier traces are detached from
+                // the scale events first. Zero or negative counts are ignored.
                 if ((m_traces.Length != value) && (value > 0))
                 {
+                    foreach (BasicTrace trace in m_traces)
+                    {
+                        m_parentCtl.Coordinate.YScaleChanged -= trace.ScaleChanged;
+                        m_parentCtl.XRangeChanged -= trace.m_parentCtl_XRangeChanged;
+                    }
                     Init(value, m_parentCtl);
                 }
             }
@@ -190,8 +194,8 @@ namespace Agilent.SA.Graph
                 m_selectedTrace = value;
 
                 // With 19 or more traces, index 18 is treated as the math trace and is kept above
-                // the selected trace.
-                if (m_traces.Length >= 19)
+                // the selected trace; when the math trace is the selected one it is simply on top.
+                if (m_traces.Length >= 19 && m_selectedTrace != 19)
                 {
                     // Math trace always gets the last entry in the drawing array,
                     // so that it appears on top.
@@ -205,11 +209,11 @@ namespace Agilent.SA.Graph
                     m_drawOrder[lastLoc] = m_selectedTrace - 1;
                 }
                 int currTrace = 0;
-                // Fills the remaining slots in ascending order, skipping the selected trace.
+                // Fills the remaining slots in ascending order, skipping the selected and math traces.
                 // Example: 4 traces with trace 2 selected gives 0, 2, 3, 1.
                 for (int index = 0; index < lastLoc; index++)
                 {
-                    if (currTrace == m_selectedTrace - 1)
+                    while (currTrace == m_selectedTrace - 1 || (currTrace == 18 && m_traces.Length >= 19))
                     {
                         // Skip over currently selected trace until all other traces are refreshed
                         currTrace++;

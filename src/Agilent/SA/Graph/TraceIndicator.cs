@@ -82,9 +82,9 @@ namespace Agilent.SA.Graph
                 }
                 else
                 {
-                    // Log X axis: the marker is placed at the log10 position of the next unswept
+                    // Log X axis: the marker is placed at the log10 position of the last swept
                     // point's frequency between the start and stop frequencies.
-                    double freq = traces[TraceIndex].RawData.X[validPoints];
+                    double freq = traces[TraceIndex].RawData[validPoints - 1].X;
                     m_xpos = graticule.Xorig + (int)Math.Round(((Math.Log10(freq) - Math.Log10(traces[TraceIndex].StartFreq)) / (Math.Log10(traces[TraceIndex].StopFreq) - Math.Log10(traces[TraceIndex].StartFreq))) * graticule.DrawArea.Width);
                 }
                 m_ypos = graticule.DrawArea.Bottom;

@@ -1070,8 +1070,9 @@ namespace Agilent.SA.Spectrum
 
                 int width = GetSweepTimeSize(g);
                 // The block is right-aligned by reserving the sweep time title and value widths,
-                // the points text width and a 2 pixel margin.
-                int pos = screenWid - width - size.Width - 2;
+                // the half-title-font gap DrawString leaves between them, the points text width
+                // and a 2 pixel margin.
+                int pos = screenWid - width - size.Width - (int)(m_titleFont.Size / 2) - 2;
 
                 if (m_xAxis.SweepTime.UseExternalFormat == true)
                     DrawString(g, m_xAxis.SweepTime.Name,
