@@ -52,6 +52,26 @@ namespace Graph.Tests
         }
 
         [Fact]
+        public void ASubBlockAddedAfterTheFirstDrawIsOutlinedInTheFlatTheme()
+        {
+            SpectralGraph graph = GraphHost.Spectrum();
+            graph.Themes.CurrentValue = ColorThemes.Type.Flat;
+            graph.SubBlockInfoCollection.Visible = true;
+            graph.SubBlockInfoCollection.Add(new SubBlockAnnotation(1.7e9, 1e8, "Block"));
+            GraphHost.Layout(graph);
+            graph.SubBlockInfoCollection.Clear();
+            using (Bitmap before = GraphHost.Paint(graph))
+            {
+                graph.SubBlockInfoCollection.Add(new SubBlockAnnotation(1.7e9, 1e8, "Block"));
+                using (Bitmap after = GraphHost.Paint(graph))
+                {
+                    Assert.Equal(0, GraphHost.ChangedPixels(before, after, Column(graph, 1.7e9)));
+                    Assert.True(GraphHost.ChangedPixels(before, after, Column(graph, 1.65e9)) > 20);
+                }
+            }
+        }
+
+        [Fact]
         public void AThemeRecoloursTheGraphItsTracesMarkersAndLines()
         {
             SpectralGraph graph = GraphHost.Spectrum();

@@ -101,6 +101,72 @@ namespace Graph.Tests
         }
 
         [Fact]
+        public void MarkerLabelsGoWithTheAnnotation()
+        {
+            SpectralGraph graph = WithMarkers(400, 600);
+            Color color = graph.Traces[0].CurrentColor;
+            foreach (bool annotationOn in new[] { true, false })
+            {
+                graph.AnnotationOn = annotationOn;
+                GraphHost.Layout(graph);
+                Point at = graph.Markers[1].DataLocation(graph.Coordinate);
+                using (Bitmap bitmap = GraphHost.Paint(graph))
+                {
+                    Assert.Equal(annotationOn, GraphHost.CountPixels(bitmap, new Rectangle(at.X - 5, at.Y - 45, 30, 40), color) > 5);
+                }
+            }
+        }
+
+        [Fact]
+        public void SettingAMarkersXMovesItOntoThatTracePoint()
+        {
+            SpectralGraph graph = WithMarkers(400);
+            DynamicMarker marker = graph.Markers[0];
+
+            marker.X = 1.5e9;
+            GraphHost.Layout(graph);
+
+            Assert.Equal(500, marker.XIndex);
+            Assert.Equal(graph.Traces[0].RawData[500].Y, marker.Y, 3);
+            Assert.Equal("-90 dBm", graph.MarkerReadOut.SecondLineText.FormatedString.Trim());
+            marker.Update();
+            Assert.Equal(1.5e9, marker.X);
+        }
+
+        [Fact]
+        public void ARawDataDragToTheRightEdgeTakesTheLastPoint()
+        {
+            SpectralGraph graph = WithMarkers(400);
+            graph.DragMode = MkrDragMode.RawData;
+            GraphHost.Layout(graph);
+            Rectangle grid = graph.Graticule.DrawArea;
+
+            GraphHost.DragOver(graph, new Point(graph.Coordinate.HorzIntRange.RangeEnd, grid.Top + 10));
+
+            Assert.Equal(1000, graph.Markers[0].XIndex);
+        }
+
+        [Fact]
+        public void MarkerReferencesAndTheSelectionFollowTheMarkerCount()
+        {
+            SpectralGraph graph = GraphHost.Spectrum();
+            graph.NumOfMarkers = 4;
+            Assert.Equal(new[] { 2, 3, 4, 1 }, Array.ConvertAll(graph.Markers.Items, m => m.RefNumber));
+            graph.Markers[2].TraceData = graph.Traces[0];
+            graph.Markers[2].Mode = MarkerMode.Delta;
+            graph.SelectedMarker = 3;
+            GraphHost.Layout(graph);
+
+            graph.NumOfMarkers = 12;
+            graph.SelectedMarker = 12;
+            graph.Markers[11].TraceData = graph.Traces[0];
+            graph.Markers[11].Mode = MarkerMode.Normal;
+            graph.NumOfMarkers = 6;
+            GraphHost.Layout(graph);
+            Assert.InRange(graph.SelectedMarker, 1, 6);
+        }
+
+        [Fact]
         public void BandFunctionsReadInDensityUnits()
         {
             ResultDisplay result = new ResultDisplay { YUnitConvert = new UnitConversion() };

@@ -42,6 +42,93 @@ namespace Graph.Tests
             }
         }
 
+        /// <summary>The lowest row of a column where the two pictures differ: the edge of a fail fill.</summary>
+        private static int FillEdge(Bitmap before, Bitmap after, int x, Rectangle grid)
+        {
+            for (int y = grid.Bottom - 1; y > grid.Top; y--)
+            {
+                if (before.GetPixel(x, y) != after.GetPixel(x, y)) return y;
+            }
+            return -1;
+        }
+
+        [Theory]
+        [InlineData(1.25e9, 1.45e9, -26.67, -13.33)]
+        [InlineData(1.3e9, 1.6e9, -23.33, -16.67)]
+        [InlineData(1.6e9, 1.75e9, -16.67, -26.67)]
+        public void TheFillEdgeFollowsTheMaskLineBetweenPointsOffScreen(double start, double stop, double leftLevel, double rightLevel)
+        {
+            SpectralGraph graph = WithMask();
+            graph.StartFreq = start;
+            graph.StopFreq = stop;
+            graph.SpectralMask.TriggerMask = FmtTriggerMask.FmtTriggerMaskFail;
+            using (Bitmap before = GraphHost.Paint(graph))
+            {
+                graph.SpectralMask.MaskTrigger = true;
+                using (Bitmap after = GraphHost.Paint(graph))
+                {
+                    Rectangle grid = graph.Graticule.DrawArea;
+                    Assert.InRange(FillEdge(before, after, grid.Left + 2, grid) - graph.Coordinate.YTransform(leftLevel), -3, 3);
+                    Assert.InRange(FillEdge(before, after, grid.Right - 3, grid) - graph.Coordinate.YTransform(rightLevel), -3, 3);
+                }
+            }
+        }
+
+        private class ThemeSetting : Keysight.SA.Data.IEnumParameter
+        {
+            public object Value { get; set; }
+        }
+
+        [Theory]
+        [InlineData(Themes.Dark)]
+        [InlineData(Themes.Light)]
+        public void TheEditorOpacityLeavesTheNormalFillAlone(Themes theme)
+        {
+            SpectralGraph graph = WithMask();
+            Mask mask = graph.SpectralMask;
+            mask.Themes = new ThemeSetting { Value = theme };
+            mask.TriggerMask = FmtTriggerMask.FmtTriggerMaskFail;
+            mask.MaskTrigger = true;
+            Point inside = graph.Coordinate.Transform(new PointDStr(1.5e9, -5));
+
+            var rings = new (FmtGraphicalControl, Action<double>, Action<double>)[]
+            {
+                (FmtGraphicalControl.FmtSpectral, o => mask.MaskSpectralOpacity = o, o => mask.MaskSpectralEditorOpacity = o),
+                (FmtGraphicalControl.FmtDensity, o => mask.MaskDensityOpacity = o, o => mask.MaskDensityEditorOpacity = o),
+            };
+            foreach (var (control, setOpacity, setEditorOpacity) in rings)
+            {
+                mask.FmtGraphControl = control;
+                setOpacity(20);
+                using (Bitmap before = GraphHost.Paint(graph))
+                {
+                    setEditorOpacity(80);
+                    using (Bitmap after = GraphHost.Paint(graph))
+                    {
+                        Assert.Equal(before.GetPixel(inside.X, inside.Y), after.GetPixel(inside.X, inside.Y));
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void EditorMarkersShowOnTheDarkPlot()
+        {
+            SpectralGraph graph = WithMask();
+            graph.SpectralMask.MaskType = FmtMaskType.FmtTypeFail;
+            graph.SpectralMask.MaskState = true;
+            Point point = graph.Coordinate.Transform(new PointDStr(1.2e9, -30));
+
+            using (Bitmap bitmap = GraphHost.Paint(graph))
+            {
+                int light = 0;
+                for (int x = point.X - 6; x <= point.X + 6; x++)
+                    for (int y = point.Y - 6; y <= point.Y + 6; y++)
+                        if (bitmap.GetPixel(x, y).GetBrightness() > 0.7) light++;
+                Assert.True(light > 10);
+            }
+        }
+
         [Fact]
         public void DraggingAnEditorMarkerMovesThatMaskPoint()
         {
@@ -73,7 +160,6 @@ namespace Graph.Tests
             Mask mask = graph.SpectralMask;
             mask.MaskType = FmtMaskType.FmtTypeFail;
             mask.MaskState = true;
-            mask.MaskValuesUpdated += (s, e) => { };
             GraphHost.Layout(graph);
             mask.WithinMarker(graph.Coordinate.Transform(new PointDStr(1.5e9, -10)));
 

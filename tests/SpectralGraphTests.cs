@@ -63,6 +63,7 @@ namespace Graph.Tests
             Assert.Equal(0.002, graph.XRange, 9);
 
             graph.MarkerResults.XUnit = XUnitType.Time;
+            graph.Traces[0].Update(0, 2e-6, GraphHost.Peak(1001, 400), 1001, 1001);
             graph.Markers[0].TraceData = graph.Traces[0];
             graph.Markers[0].Mode = MarkerMode.Normal;
             graph.Markers[0].X = 0.001;

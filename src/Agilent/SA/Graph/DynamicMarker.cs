@@ -122,7 +122,7 @@ namespace Agilent.SA.Graph
             }
         }
 
-        /// <summary> The x coordinate of the marker.  (frequency) </summary>
+        /// <summary> The x coordinate of the marker.  (frequency); on a trace the marker moves to the point under it. </summary>
         public double X
         {
             get
@@ -132,6 +132,11 @@ namespace Agilent.SA.Graph
             set
             {
                 m_myLocation = new PointDStr(value, m_myLocation.Y);
+                if (TraceData != null)
+                {
+                    SetIndex();
+                    UpdateMarkerIndexes();
+                }
             }
         }
 
@@ -579,7 +584,8 @@ namespace Agilent.SA.Graph
             UpdateBitmap();
             SetLocations();
 
-            DrawLabel(m, g);
+            if (m_annotationOn)
+                DrawLabel(m, g);
 
             m_arrow.SymColor = m_wingColor;
             m_arrow.XPos = XTransform(m, X);
@@ -746,12 +752,11 @@ namespace Agilent.SA.Graph
         }
 
         /// <summary>
-        /// Returns the first point above the value; if none is above it, 0 is returned rather than
-        /// the last index.
+        /// Returns the first point above the value; if none is above it, the last index.
         /// </summary>
         private int GetXTraceIndex(double value)
         {
-            int retIndex = 0;
+            int retIndex = TraceData.RawData.Length - 1;
             for (int i = 0; i < TraceData.RawData.Length; i++)
             {
                 if (value < TraceData.RawData[i].X)

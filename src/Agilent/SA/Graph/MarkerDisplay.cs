@@ -80,14 +80,13 @@ namespace Agilent.SA.Graph
             // set ref number for each marker
             for (int i = 0; i < numOfMarkers; i++)
             {
-                // Each marker references the one two numbers ahead, wrapping by count. With 12
-                // markers, marker 1 refers to 3 and marker 10 refers to 12 (index 11). The wrapped
-                // result can be 0, which later indexes as -1 when used as RefNumber - 1. With 12
-                // markers, index 10 wraps to 0 and the next line replaces it with 12.
-                m_markers[i].RefNumber = (i + 2) % numOfMarkers;
-                if (i == 10)
-                    m_markers[i].RefNumber = 12;
+                // Each marker references the next one, and the last wraps to marker 1: with 12
+                // markers, marker 1 refers to 2 and marker 12 to 1.
+                m_markers[i].RefNumber = (i + 1) % numOfMarkers + 1;
             }
+            // A selection beyond the new count goes back to marker 1.
+            if (m_selectedMarker > numOfMarkers)
+                m_selectedMarker = 1;
         }
 
         private static Bitmap[] m_bmpSelectedNormal = null;
@@ -260,7 +259,8 @@ namespace Agilent.SA.Graph
             set
             {
                 // A new count rebuilds every marker, resetting numbers, reference numbers and any
-                // marker state. Negative values and the current count are ignored.
+                // marker state, and a selection beyond the count. Negative values and the current
+                // count are ignored.
                 if (m_markers.Length != value && value >= 0)
                 {
                     Init(value);

@@ -87,8 +87,7 @@ namespace Agilent.SA.Graph
 
         public virtual void UpdateDeltaMarkerRes()
         {
-            // Assumes RefNumber is in 1..Count. A RefNumber of 0 from the wraparound in
-            // MarkerDisplay.Init indexes -1 and throws.
+            // Assumes RefNumber is in 1..Count, as MarkerDisplay.Init sets it.
             DynamicMarker sel = m_markers[m_markers.SelectedMarkerNum - 1];
             DynamicMarker refer = m_markers[sel.RefNumber - 1];
 

@@ -209,8 +209,7 @@ namespace Agilent.SA.Graph
 
             m_spectralEditorHueRings = new HueColorRings[4];
             m_spectralEditorHueRings[0] = new ThreeDHueColorRing();
-            // Index 1 refers to the normal set's ring 0, not to this set's own ring 0.
-            m_spectralEditorHueRings[1] = m_spectralHueRings[0];
+            m_spectralEditorHueRings[1] = m_spectralEditorHueRings[0];
             m_spectralEditorHueRings[2] = new MonoDColorRing();
             m_spectralEditorHueRings[3] = new MonoColorRing();
 
@@ -224,7 +223,7 @@ namespace Agilent.SA.Graph
 
             m_densityEditorHueRings = new HueColorRings[4];
             m_densityEditorHueRings[0] = new ThreeDHueColorRing();
-            m_densityEditorHueRings[1] = m_densityHueRings[0];
+            m_densityEditorHueRings[1] = m_densityEditorHueRings[0];
             m_densityEditorHueRings[2] = new MonoDColorRing();
             m_densityEditorHueRings[3] = new MonoColorRing();
 
@@ -436,14 +435,15 @@ namespace Agilent.SA.Graph
                 //All values are offscreen.  Return false so that the limit line does not get drawn.
                 return false;
             }
-            // A start crossover is needed only when some points lie left of the first displayed
-            // one.
-            if (m_firstDisplayedMarker != -1 && m_firstDisplayedMarker != 0)
+            // A start crossover is needed only when some points, but not all, lie left of the
+            // screen.
+            if (m_offScreenLeft > 0 && m_offScreenLeft < maskSize)
             {
                 CalculateOffScreenMarkerCrossover(StartStop.start, maskType);
             }
-            // A stop crossover is needed only when points lie right of the last displayed one.
-            if (m_lastDisplayedMarker != -1 && m_lastDisplayedMarker != m_rawPoints.Length - 1)
+            // A stop crossover is needed only when some points, but not all, lie right of the
+            // screen.
+            if (m_offScreenRight > 0 && m_offScreenRight < maskSize)
             {
                 CalculateOffScreenMarkerCrossover(StartStop.stop, maskType);
             }
@@ -570,14 +570,9 @@ namespace Agilent.SA.Graph
             {
                 if (m_firstDisplayedMarker == -1)
                 {
-                    if (m_offScreenLeft == 1)
-                    {
-                        position = 1;
-                    }
-                    else
-                    {
-                        position = m_offScreenLeft - 1;
-                    }
+                    // With no first displayed marker, this picks the first point not left of the
+                    // screen.
+                    position = m_offScreenLeft;
                 }
                 else
                 {
@@ -1009,8 +1004,8 @@ namespace Agilent.SA.Graph
 
             UpdateMaskData(UpperFreqValues, UpperAmplValues, LowerFreqValues, LowerAmplValues);
 
-            // This throws if no handler is attached to MaskValuesUpdated.
-            MaskValuesUpdated(this, null);
+            if (MaskValuesUpdated != null)
+                MaskValuesUpdated(this, null);
         }
 
         public CoordMap Coordinate
@@ -1171,9 +1166,8 @@ namespace Agilent.SA.Graph
                             break;
                         case Agilent.SA.Types.Themes.Light:
                         case Agilent.SA.Types.Themes.HighContrast:
-                            // Both sets use the normal set's ring 0 at index 1. So Light and High
-                            // Contrast share one object with the normal Dark ring, and that object
-                            // takes whichever opacity was set on it last.
+                            // Index 1 is the editor set's own ring 0, so Light and High Contrast
+                            // share it with the editor Dark ring.
                             m_densityHueColorRing = m_densityEditorHueRings[1];
                             m_spectralHueColorRing = m_spectralEditorHueRings[1];
                             break;

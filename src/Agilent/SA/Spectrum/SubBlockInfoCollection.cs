@@ -10,11 +10,6 @@ namespace Agilent.SA.Spectrum
         /// The theme last applied to the items; Draw does not read it.
         /// </summary>
         private ColorThemes _themes;
-        /// <summary>
-        /// Set only on the first visible Draw, so the theme passed to Draw is applied once and
-        /// later changes must come through ChangeColorTheme.
-        /// </summary>
-        private ColorThemes _initThemes;
 
         #region public Properties
         //Visible the SubBlockAnnotation
@@ -40,14 +35,9 @@ namespace Agilent.SA.Spectrum
                 return;
             }
 
-            //Initialize the theme
-            if (_initThemes == null)
-            {
-                // Applies the theme before the null test changes, so blocks added before the first
-                // draw get the right colour.
-                ChangeColorTheme(themes);
-                _initThemes = themes;
-            }
+            // The theme is applied on every draw, so blocks added since the last theme change
+            // get it too.
+            ChangeColorTheme(themes);
 
             foreach (var subblockname in this)
             {
@@ -60,8 +50,8 @@ namespace Agilent.SA.Spectrum
         /// </summary>
         public void ChangeColorTheme(ColorThemes theme)
         {
-            // Only the blocks already in the list are updated; blocks added later keep their
-            // constructor colour until the next call.
+            // Only the blocks already in the list are updated; blocks added later get the theme
+            // at the next Draw.
             _themes = theme;
             foreach (var subblock in this)
             {
