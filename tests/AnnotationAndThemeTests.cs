@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Linq;
 using Agilent.SA.Graph;
 using Agilent.SA.Spectrum;
 using Agilent.SA.Types;
@@ -77,6 +78,8 @@ namespace Graph.Tests
             SpectralGraph graph = GraphHost.Spectrum();
             bool told = false;
             graph.Themes.ThemeChanged += (s, e) => told = true;
+            graph.CDraw.SetAltColors(new Color[6]);
+            graph.CDraw.SetMgnColors(new Color[6]);
 
             graph.Themes.CurrentValue = ColorThemes.Type.Flat;
 
@@ -86,6 +89,9 @@ namespace Graph.Tests
             Assert.Equal(flat.TraceColors[0], graph.Traces[0].NormalColor);
             Assert.Equal(flat.SelectColor, graph.Markers[0].SymbolColor);
             Assert.Equal(flat.SelectColor, graph.HDisplayLines[0].LineColor);
+            Agilent.SA.Graph.DrawEngine.Draw engine = ((Agilent.SA.Graph.DrawEngine.DrawEngineCtl)graph).CDraw;
+            Assert.Equal(Enumerable.Repeat(flat.FailColor.ToArgb(), 6), engine.AltColor.Select(c => c.ToArgb()));
+            Assert.Equal(Enumerable.Repeat(flat.MarginColor.ToArgb(), 6), engine.MgnColor.Select(c => c.ToArgb()));
             using (Bitmap bitmap = GraphHost.Paint(graph))
             {
                 Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(2, GraphHost.Height / 2).ToArgb());

@@ -60,6 +60,8 @@ namespace Graph.Tests
                 Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(100, 75).ToArgb());
                 Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(105, 25).ToArgb());
             }
+            adapter.CData.DataSet(new double[] { 3, 3 }, false, false, 2, 0);
+            Assert.Equal(new double[] { 3, 3 }, engine.CData[0].DataAsSet);
         }
 
         [Fact]

@@ -60,6 +60,14 @@ namespace Graph.Tests
                 Assert.NotEqual(Color.Orange.ToArgb(), bitmap.GetPixel(map.XTransform(1.75e9), map.YTransform(-80)).ToArgb());
             }
             Assert.Equal("-60 dBm", bar.ValueText.FormatedString.Trim());
+
+            bar.ValueText.TextColor = Color.Red;
+            using (Bitmap bitmap = new Bitmap(GraphHost.Width, GraphHost.Height))
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                bar.Draw(g, map);
+                Assert.True(GraphHost.CountPixels(bitmap, new Rectangle(0, 0, bitmap.Width, bitmap.Height), Color.Red) > 10);
+            }
         }
 
         [Fact]
@@ -137,6 +145,11 @@ namespace Graph.Tests
             Meters mixed = new Meters(Volts(0.0032), Volts(0.0000011), Volts(1));
             Assert.Equal(new[] { "3.20m", "1.10µ", "" }, EmiGraphUtils.GetCurrPowerText(AntennaAmplitudeUnit.Volt, on, mixed, maximum));
             Assert.Equal("V", EmiGraphUtils.GetUnitText(AntennaAmplitudeUnit.Volt, on, mixed, maximum));
+
+            Meters all = new Meters(new MeterOn { Value = true }, new MeterOn { Value = true }, new MeterOn { Value = true });
+            Meters unprefixed = new Meters(Volts(0.0032), Volts(1.1), Volts(0.0075));
+            Assert.Equal(new[] { "3.20m", "1.10", "7.50m" }, EmiGraphUtils.GetCurrPowerText(AntennaAmplitudeUnit.Volt, all, unprefixed, unprefixed));
+            Assert.Equal("V", EmiGraphUtils.GetUnitText(AntennaAmplitudeUnit.Volt, all, unprefixed, unprefixed));
         }
 
         [Fact]
@@ -168,23 +181,26 @@ namespace Graph.Tests
             }
         }
 
-        [Fact]
-        public void TheStandAloneGridDrawsLogarithmicYLinesForTheYRange()
+        [Theory]
+        [InlineData(2.5, 500, 2.75, new double[] { 3, 4, 5, 6, 7, 8, 9, 10, 20, 50, 90, 100, 200, 300, 400, 500 })]
+        [InlineData(1, 150, 1.5, new double[] { 2, 9, 10, 20, 90, 100 })]
+        [InlineData(2, 8, 2.5, new double[] { 3, 4, 5, 6, 7 })]
+        public void TheStandAloneGridDrawsLogarithmicYLinesForTheYRange(double begin, double end, double between, double[] lines)
         {
-            using (Bitmap bitmap = new Bitmap(220, 320))
+            using (Bitmap bitmap = new Bitmap(220, 1000))
             using (Graphics g = Graphics.FromImage(bitmap))
             using (Pen pen = new Pen(Color.Red))
             {
-                GraphUtils.DrawGraticuleGrid(g, pen, 1, 1, 200, 300, 10, 10, 10, 1000, 2.5, 500, 10, false, true);
-                double spacing = 300 / (Math.Log10(500) - Math.Log10(2.5));
-                double[] lines = { 3, 4, 5, 6, 7, 8, 9, 10, 20, 50, 90, 100, 200, 300, 400, 500 };
+                GraphUtils.DrawGraticuleGrid(g, pen, 1, 1, 200, 300, 10, 350, 10, 1000, begin, end, 10, false, true);
+                double spacing = 300 / (Math.Log10(end) - Math.Log10(begin));
                 foreach (double value in lines)
                 {
-                    int y = (int)Math.Round(10 + 300 - (Math.Log10(value) - Math.Log10(2.5)) * spacing);
+                    int y = (int)Math.Round(350 + 300 - (Math.Log10(value) - Math.Log10(begin)) * spacing);
                     Assert.True(bitmap.GetPixel(15, y).ToArgb() == Color.Red.ToArgb(), "no line at " + value);
                 }
-                int between = (int)Math.Round(10 + 300 - (Math.Log10(2.75) - Math.Log10(2.5)) * spacing);
-                Assert.NotEqual(Color.Red.ToArgb(), bitmap.GetPixel(15, between).ToArgb());
+                int betweenY = (int)Math.Round(350 + 300 - (Math.Log10(between) - Math.Log10(begin)) * spacing);
+                Assert.NotEqual(Color.Red.ToArgb(), bitmap.GetPixel(15, betweenY).ToArgb());
+                Assert.Equal(0, GraphHost.CountPixels(bitmap, new Rectangle(0, 0, 220, 349), Color.Red) + GraphHost.CountPixels(bitmap, new Rectangle(0, 652, 220, 348), Color.Red));
             }
         }
 

@@ -202,7 +202,7 @@ namespace Agilent.SA.Graph.DrawEngine
         public double XFirst { get { return this[0].XFirst; } set { this[0].XFirst = value; } }
         public double XDelta { get { return this[0].XDelta; } set { this[0].XDelta = value; } }
 
-        public void DataSet(float[] arrData, bool bComplex, bool bX, int nCnt, int nOffset)
+        public void DataSet(Array arrData, bool bComplex, bool bX, int nCnt, int nOffset)
         {
             this[0].DataSet(arrData, bComplex, bX, nCnt, nOffset);
         }

@@ -99,6 +99,7 @@ namespace Agilent.SA.Graph.DrawEngine.Wpf
         public void Clear() { Count = 0; }
         public void DataSet(Array arrData, bool bComplex, bool bX, int nCnt, int nOffset) { Count = nCnt; }
         public void DataXYSet(Array arrX, Array arrYReal, Array arrYImag, int nCnt, int nOffset) { Count = nCnt; }
+        public void DataXScrollSet(Array arrData, bool bComplex, bool bX, int nCnt, bool bScroll) { Count = nCnt; }
     }
 
     public class Data
@@ -116,7 +117,19 @@ namespace Agilent.SA.Graph.DrawEngine.Wpf
         public bool IsDrawOnDataSet { get; set; }
         public double XFirst { get; set; }
         public double XDelta { get; set; }
+        public short BarBase { get; set; }
+        public short[] Bars { get; set; }
+        public int[] BarToColors { get; set; }
+        public short PointsPerSymbol { get; set; }
+        public int SegCount { get; set; }
+        public short[] Segs { get; set; }
+        public float[] SymStates { get; set; }
+        public short XPointsPerSymbol { get; set; }
+        public string XUnit { get; set; }
+        public string YUnit { get; set; }
         public void Clear() { m_traces.Clear(); }
+        public void DataSet(Array arrData, bool bComplex, bool bX, int nCnt, int nOffset) { this[0].DataSet(arrData, bComplex, bX, nCnt, nOffset); }
+        public void DataXYSet(double[] arrX, Array arrYReal, Array arrYImag, int nCnt, int nOffset) { this[0].DataXYSet(arrX, arrYReal, arrYImag, nCnt, nOffset); }
     }
 
     public class Draw
@@ -132,6 +145,20 @@ namespace Agilent.SA.Graph.DrawEngine.Wpf
         public SymbolDrawType[] SymTypes { get; set; }
         public DrawLimitType DrawLimit { get; set; }
         public int[] Order { get; set; }
+        public MediaColor AvgColor { get; set; }
+        public MediaColor SymColor { get; set; }
+        public float AvgLineWidth { get; set; }
+        public float SymPilotSize { get; set; }
+        public float SymStateSize { get; set; }
+        public BarDrawType BarType { get; set; }
+        public bool IsMinMaxConnect { get; set; }
+        public bool IsOnlySymbols { get; set; }
+        public bool Visible { get; set; }
+        public float[] LineWidth { get; set; }
+        public int ShapeSize { get; set; }
+        public StateType SymPilotShape { get; set; }
+        public StateType SymStateShape { get; set; }
+        public SymbolDrawType SymType { get; set; }
     }
 
     public class Grid
@@ -171,12 +198,20 @@ namespace Agilent.SA.Graph.DrawEngine.Wpf
         public int MaxScans { get; set; }
         public bool IsFirstScanFixed { get; set; }
         public bool IsHeightFixed { get; set; }
+        public MapColorType ColorType { get; set; }
+        public bool IsSumContinuous { get; set; }
+        public bool IsSumScaleAuto { get; set; }
+        public short SumDataBytes { get; set; }
+        public int SumScaleMax { get; set; }
+        public int SumScaleMin { get; set; }
+        public double Threshold { get; set; }
         public void Clear() { FirstScan = LastScan = 0; }
     }
 
     public class Marker
     {
         public MediaColor Color { get; set; }
+        public bool IsOnDataPoint { get; set; }
         public bool Visible { get; set; }
         public MkrShapeType Shape { get; set; }
         public string Text { get; set; }
@@ -187,6 +222,14 @@ namespace Agilent.SA.Graph.DrawEngine.Wpf
     {
         public int Count { get; set; }
         public bool IsCustom { get; set; }
+        public int Active { get; set; }
+        public MediaColor Color { get; set; }
+        public MediaColor CrossHairColor { get; set; }
+        public bool IsAnnotVisible { get; set; }
+        public bool IsBarConsolidate { get; set; }
+        public bool IsKeyEnable { get; set; }
+        public bool IsMouseEnable { get; set; }
+        public float LineWidth { get; set; }
     }
 
     public class Scale
@@ -200,6 +243,13 @@ namespace Agilent.SA.Graph.DrawEngine.Wpf
         public double XDataMin { get; set; }
         public double YMax { get; set; }
         public double YMin { get; set; }
+        public double InputImpedance { get; set; }
+        public double YScaleFactor { get; set; }
+        public bool IsAvgCalc { get; set; }
+        public ScaleLimitType LimitData { get; set; }
+        public BaseType YBaseStyle { get; set; }
+        public YCoordType YCoordinate { get; set; }
+        public PeakType YPeakStyle { get; set; }
     }
 
     public class DrawEngineCtl
@@ -243,6 +293,79 @@ namespace Agilent.SA.Graph.DrawEngine.Wpf
         protected virtual void OnDrawCustomMarker(DrawTraceEventArgs e) { DrawCustomMarker?.Invoke(this, e); }
         protected virtual void OnDrawMoveMarkerInx(DrawTraceEventArgs e) { DrawMoveMarkerInx?.Invoke(this, e); }
 
+        #region Pass-through settings
+        public MediaColor AnnXColor { get; set; }
+        public MediaColor AnnYColor { get; set; }
+        public NumberType AnnXNumberType { get; set; }
+        public NumberType AnnYNumberType { get; set; }
+        public string AnnXTitle { get; set; }
+        public string AnnYTitle { get; set; }
+        public bool AnnXVisible { get; set; }
+        public bool AnnYVisible { get; set; }
+        public bool AnnXYIsForeColor { get; set; }
+        public bool AnnIsLinesTopAuto { get; set; }
+        public BorderType BorderStyle { get; set; }
+        public string[] DataAsStrings { get; set; }
+        public int DataCount { get; set; }
+        public string DataXUnit { get; set; }
+        public string DataYUnit { get; set; }
+        public int DebugMask { get; set; }
+        public string DebugName { get; set; }
+        public MediaColor DrawAltColor { get; set; }
+        public MediaColor DrawColor { get; set; }
+        public MediaColor DrawSymColor { get; set; }
+        public BarDrawType DrawBarType { get; set; }
+        public GraphDrawType DrawGraphType { get; set; }
+        public DrawLimitType DrawLimit { get; set; }
+        public float DrawLineWidth { get; set; }
+        public int DrawMutex { get { return 0; } }
+        public PointDrawType DrawPointType { get; set; }
+        public int DrawShapeSize { get; set; }
+        public ShapeDrawType DrawShapeType { get; set; }
+        public StateType DrawSymPilotShape { get; set; }
+        public StateType DrawSymStateShape { get; set; }
+        public float DrawSymPilotSize { get; set; }
+        public float DrawSymStateSize { get; set; }
+        public SymbolDrawType DrawSymType { get; set; }
+        public MediaColor GridBackColor { get; set; }
+        public MediaColor GridBorderColor { get; set; }
+        public MediaColor GridColor { get; set; }
+        public float GridBorderLineWidth { get; set; }
+        public float GridLineWidth { get; set; }
+        public BorderType GridBorderStyle { get; set; }
+        public string[] GridText { get; set; }
+        public bool GridVisible { get; set; }
+        public GridDrawType GridXLineType { get; set; }
+        public GridDrawType GridYLineType { get; set; }
+        public double GridXMaxDecades { get; set; }
+        public short GridXTicks { get; set; }
+        public short GridYTicks { get; set; }
+        public bool IsChanged { get; set; }
+        public bool IsKeyTranslateEnable { get; set; }
+        public bool IsRefreshOnChanged { get; set; }
+        public bool IsTopWindowVisible { get { return Visibility == Visibility.Visible; } }
+        public bool ITraceAbove_IsTopWindowVisible { get { return Visibility == Visibility.Visible; } }
+        public MediaColor MkrColor { get; set; }
+        public int MkrsCount { get; set; }
+        public MkrShapeType MkrShape { get; set; }
+        public float MkrsLineWidth { get; set; }
+        public bool MkrIsOnDataPoint { get; set; }
+        public bool MkrsIsAnnotVisible { get; set; }
+        public bool MkrsIsCustom { get; set; }
+        public bool MkrsIsKeyEnable { get; set; }
+        public bool MkrsIsMouseEnable { get; set; }
+        public bool MkrVisible { get; set; }
+        public ReflectToObjectsType ReflectToObjects { get; set; }
+        public XCoordType SclXCoordinate { get; set; }
+        public XAxisType SclXStyle { get; set; }
+        public YCoordType SclYCoordinate { get; set; }
+        public YAxisType SclYStyle { get; set; }
+        public double SclXDataMax { get; set; }
+        public double SclXDataMin { get; set; }
+        public double SclYMax { get; set; }
+        public double SclYMin { get; set; }
+        #endregion
+
         #region The WPF control members that the library uses
         public Brush Background { get { return (Brush)m_background; } set { m_background = value; } }
         public Brush Foreground { get { return (Brush)m_foreground; } set { m_foreground = value; } }
@@ -265,6 +388,12 @@ namespace Agilent.SA.Graph.DrawEngine.Wpf
         public void UpdateLayout() { }
         public void ITraceAbove_Refresh(RefreshType type) { InvalidateVisual(); }
         public void Refresh(RefreshType type) { InvalidateVisual(); }
+        public void RefreshIfChanged() { InvalidateVisual(); }
+        public void ScrollRefresh() { InvalidateVisual(); }
+        public void ITraceAbove_InvalidateControl() { InvalidateVisual(); }
+        public void ITraceAbove_RefreshMoveMarker() { InvalidateVisual(); }
+        public void ITraceBelow_RefreshMoveMarker() { InvalidateVisual(); }
+        public void IMarkerLink_MoveMarker(int marker, double x, string xText, double y, string yText) { InvalidateVisual(); }
 
         public event MouseButtonEventHandler MouseDown { add { m_mouseDown = Delegate.Combine(m_mouseDown, value); } remove { m_mouseDown = Delegate.Remove(m_mouseDown, value); } }
         public event DragEventHandler DragEnter { add { m_dragEnter = Delegate.Combine(m_dragEnter, value); } remove { m_dragEnter = Delegate.Remove(m_dragEnter, value); } }

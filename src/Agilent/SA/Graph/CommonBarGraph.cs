@@ -46,7 +46,7 @@ namespace Agilent.SA.Graph
             m_ValueText = new TextDisplay("", "dBm");
             // Centering applies within the Width that Draw later sets from the bar's pixel edges.
             m_ValueText.TextAlign = StringAlignment.Center;
-            m_ValueText.TextColor = Color.Aquamarine;
+            m_ValueText.TextColor = m_BarTextColor;
 
         }
 
@@ -159,7 +159,7 @@ namespace Agilent.SA.Graph
                     // Shown with the "dBm" unit given in the constructor.
                     m_ValueText.Value = m_BarPower;
                     // draw text in partially transparent color. Allow text to be drawn outside the drawing area
-                    m_ValueText.DrawString(g, font, PenBrushFontFactory.GetSolidBrush(m_BarTextColor), true);
+                    m_ValueText.DrawString(g, font, PenBrushFontFactory.GetSolidBrush(m_ValueText.TextColor), true);
                 }
             } //  m_visible
         }

@@ -1592,24 +1592,28 @@ namespace Agilent.SA.Graph
 
             // The alternate and margin colour arrays are created only when missing, sized to the
             // trace count at that moment. Existing arrays keep their length, and every entry is
-            // overwritten.
+            // overwritten. The getters return copies, so the filled arrays are handed back.
             if (CDraw.AltColor == null)
             {
                 CDraw.SetAltColors(new System.Drawing.Color[Traces.Count]);
             }
-            for (int i = 0; i < CDraw.AltColor.Length; i++)
+            Xsa.Presentation.BaseColor.Color[] altColors = CDraw.AltColor;
+            for (int i = 0; i < altColors.Length; i++)
             {
-                CDraw.AltColor[i] = colorMetrics.FailColor;
+                altColors[i] = colorMetrics.FailColor;
             }
+            CDraw.SetAltColors(altColors);
 
             if (CDraw.MgnColor == null)
             {
                 CDraw.SetMgnColors(new System.Drawing.Color[Traces.Count]);
             }
-            for (int i = 0; i < CDraw.MgnColor.Length; i++)
+            Xsa.Presentation.BaseColor.Color[] mgnColors = CDraw.MgnColor;
+            for (int i = 0; i < mgnColors.Length; i++)
             {
-                CDraw.MgnColor[i] = colorMetrics.MarginColor;
+                mgnColors[i] = colorMetrics.MarginColor;
             }
+            CDraw.SetMgnColors(mgnColors);
 
             RefPosSymbols.SymColor = colorMetrics.NormalAnnotColor;
             Indicator.SymbolColor = colorMetrics.SelectColor;

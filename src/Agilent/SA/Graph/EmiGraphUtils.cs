@@ -84,12 +84,12 @@ namespace Agilent.SA.Graph
                         if (meterState[i].Value) {
                             sbNum.Clear();
                             sbNum.Append(currPowerText[i]);
-                            sbNum.Append(currPower[i].FormattedValue.Split(' ')[1].Substring(0, 1));
+                            sbNum.Append(UnitPrefix(currPower[i].FormattedValue.Split(' ')[1]));
                             currPowerText[i] = sbNum.ToString();
 
                             sbNum.Clear();
                             sbNum.Append(maxPowerText[i]);
-                            sbNum.Append(maxPower[i].FormattedValue.Split(' ')[1].Substring(0, 1));
+                            sbNum.Append(UnitPrefix(maxPower[i].FormattedValue.Split(' ')[1]));
                             maxPowerText[i] = sbNum.ToString();
 
                             unitText = unitValue;
@@ -104,15 +104,23 @@ namespace Agilent.SA.Graph
             return ((unit == AntennaAmplitudeUnit.AmperePerMeter) || (unit == AntennaAmplitudeUnit.Volt) || (unit == AntennaAmplitudeUnit.VoltPerMeter));
         }
 
+        /// <summary>
+        /// The SI prefix of a unit token: its first character, or none for a one-character token
+        /// such as "V".
+        /// </summary>
+        private static string UnitPrefix(string unitToken)
+        {
+            return unitToken.Length > 1 ? unitToken.Substring(0, 1) : "";
+        }
+
         private static void CheckUnitPrefix(IBooleanParameterArray meterState, IAmplitudeParameterArray power,
             ref bool isSamePrefix, ref string prefixValue, ref string unitValue, ref int runCount)
         {
             for (int i = 0; i < NumberOfPowerMeters; i++) {
                 if (meterState[i].Value) {
-                    // The first character of the unit token is taken as the prefix, so a unit
-                    // without a prefix such as "V" yields "V" as the prefix and an empty unit.
-                    string valuePrefix = power[i].FormattedValue.Split(' ')[1].Substring(0, 1);
-                    string valueUnit = power[i].FormattedValue.Split(' ')[1].Substring(1);
+                    string unitToken = power[i].FormattedValue.Split(' ')[1];
+                    string valuePrefix = UnitPrefix(unitToken);
+                    string valueUnit = unitToken.Substring(valuePrefix.Length);
                     if (runCount++ == 0) {
                         prefixValue = valuePrefix;
                         unitValue = valueUnit;

@@ -104,6 +104,13 @@ namespace Agilent.SA.Graph
                     double tenLog = 0;
                     double py = 0;
 
+                    // Within one decade, a range inside one mantissa step gets no lines.
+                    if (yRBeginFloor == yEndFloor &&
+                        (int)Math.Floor(GetNormalizedValue(yRangeEnd)) == (int)Math.Floor(GetNormalizedValue(yRangeBegin)))
+                    {
+                        return;
+                    }
+
                     if (BeginLogFracDiff != 0)
                     {
                         // Distance in decades from the start up to the next whole mantissa. For
@@ -120,7 +127,10 @@ namespace Agilent.SA.Graph
                         }
 
 
-                        for (int counterj = ((int)Math.Ceiling(GetNormalizedValue(yRangeBegin)) + 1); counterj < 10; ++counterj)
+                        // Within one decade the mantissas stop below the end's rounded-up mantissa;
+                        // otherwise the first decade is finished up to 9.
+                        int lastNormalizedValueForLoop = yRBeginFloor == yEndFloor ? (int)Math.Ceiling(GetNormalizedValue(yRangeEnd)) : 10;
+                        for (int counterj = ((int)Math.Ceiling(GetNormalizedValue(yRangeBegin)) + 1); counterj < lastNormalizedValueForLoop; ++counterj)
                         {
                             // Each step is the log gap between neighbouring mantissas. For
                             // example, 2 to 3 is log10(1.5), about 0.176 decade.
@@ -151,9 +161,10 @@ namespace Agilent.SA.Graph
 
                     if (endLogFracDiff != 0)
                     {
-                        // A closing partial decade that does not reach mantissa 2 (log10 2, about
-                        // 0.301) draws nothing here.
-                        if (endLogFracDiff > Math.Log10(2))
+                        // A line at the last power of ten, then mantissas up to the end's leading
+                        // digit. A single-decade range has the end floor below the start floor
+                        // here, which keeps its lines from being drawn a second time.
+                        if (yEndFloor >= yRBeginFloor)
                         {
                             py = yOffs + height - (yEndFloor - yRBeginFloor) * spacing - tenLog;
                             g.DrawLine(gridPen, xOffs + 0, Round(py), xOffs + width, Round(py));

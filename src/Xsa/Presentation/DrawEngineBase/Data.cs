@@ -85,9 +85,7 @@ namespace Xsa.Presentation.DrawEngineBase
 
         public void DataSet(double[] arrData, bool bComplex, bool bX, int nCnt, int nOffset)
         {
-            // The double overload forwards through the held object's CData member, while the float
-            // overload calls DataSet on the held object itself.
-            m_drawEngineType.CData.DataSet(arrData, bComplex, bX, nCnt, nOffset);
+            m_drawEngineType.DataSet(arrData, bComplex, bX, nCnt, nOffset);
         }
 
         public void DataSet(float[] arrData, bool bComplex, bool bX, int nCnt, int nOffset)

@@ -59,7 +59,7 @@ namespace Xsa.Presentation.DrawEngineBase
 			get
 			{
 				return (m_drawEngineWinform == null ?
-						new Size(m_drawEngine.Width, m_drawEngine.Height) :
+						new Size((int)m_drawEngine.Width, (int)m_drawEngine.Height) :
 						((Control)m_drawEngineWinform).Size);
 			}
 			set
