@@ -18,13 +18,21 @@ namespace Graph.Tests
     /// <summary>P1: save and recall through SaveRecallServiceBase, against the host's services.</summary>
     public class SaveRecallTests : IDisposable
     {
-        /// <summary>The caller's dialog: answers OK with the file name it is given.</summary>
+        /// <summary>
+        /// The caller's dialog: answers OK with the file name it is given, adding DefaultExt to a
+        /// name typed without one, and takes its filter as a file dialog does.
+        /// </summary>
         private class Dialogs : ISavePresentation, IRecallPresentation
         {
             public string Answer;
             public int SavingShown, SavingCleared;
-            public SaveRecallDialogResult ShowSaveDialog() { FileName = Answer; return SaveRecallDialogResult.OK; }
-            public SaveRecallDialogResult ShowOpenDialog() { FileName = Answer; return SaveRecallDialogResult.OK; }
+            public SaveRecallDialogResult ShowSaveDialog() { FileName = Answer == null || Path.HasExtension(Answer) ? Answer : Answer + "." + DefaultExt; return SaveRecallDialogResult.OK; }
+            public SaveRecallDialogResult ShowOpenDialog()
+            {
+                using (new System.Windows.Forms.OpenFileDialog { Filter = Filter }) { }
+                FileName = Answer;
+                return SaveRecallDialogResult.OK;
+            }
             public bool WaitForPriorUiActions(int timeout) { return true; }
             public void ShowSavingState() { SavingShown++; }
             public void ClearSavingState() { SavingCleared++; }
@@ -48,6 +56,7 @@ namespace Graph.Tests
         }
 
         private readonly string m_folder = Path.Combine(Path.GetTempPath(), "SaveRecallTests" + Guid.NewGuid().ToString("N"));
+        private readonly string m_startDirectory = Environment.CurrentDirectory;
         private readonly StateManager m_states;
         private readonly Dialogs m_dialogs = new Dialogs();
         private readonly SaveRecallServiceBase m_service;
@@ -61,8 +70,10 @@ namespace Graph.Tests
             m_service = new SaveRecallServiceBase(m_dialogs, m_dialogs);
         }
 
+        /// <summary>The service moves the current directory to its dialogs' folders; it is put back before the folder goes.</summary>
         public void Dispose()
         {
+            Environment.CurrentDirectory = m_startDirectory;
             Directory.Delete(m_folder, true);
         }
 
@@ -114,6 +125,30 @@ namespace Graph.Tests
             Assert.Equal(DateTime.MinValue, m_service.GetRegisterSavedDateTime(4, ".state"));
             Assert.Contains(Messages(), m => m.Message == "State saved to register 3");
             Assert.Contains(Messages(), m => m.Message == "State recalled from register 3");
+        }
+
+        [Fact]
+        public void TheRecallDialogOpensOnASystemWhereNothingWasSaved()
+        {
+            string path = File("first.state");
+            Assert.True(m_service.DoSaveStateToFile(ref path, true, true));
+            m_states.Settings["Center"] = "2 GHz";
+            m_dialogs.Answer = path;
+
+            Assert.True(m_service.RecallStateFromFile(true));
+
+            Assert.Equal("1.5 GHz", m_states.Settings["Center"]);
+        }
+
+        [Fact]
+        public void CorrectionAndMixerTableImportsOfferAFilterTheDialogTakes()
+        {
+            System.IO.File.WriteAllLines(File("table.csv"), new[] { "1" });
+            m_dialogs.Answer = File("table.csv");
+
+            m_service.ImportDataFromFile(DataContainerType.DataInputCorrection, 1);
+            Assert.EndsWith("*.ant", m_dialogs.Filter);
+            m_service.ImportDataFromFile(DataContainerType.MixerTable, 0);
         }
 
         [Fact]
@@ -174,6 +209,17 @@ namespace Graph.Tests
             path = File("shot.bmp");
             Assert.False(m_service.DoSaveScreenImageToFile(ref path));
             Assert.Equal("Screen images must have the extension .png", Messages(true).Last().Message);
+
+            System.IO.File.Delete(m_service.ScreenImageTempFilePath);
+            m_dialogs.Answer = File("dialog.png");
+            Assert.True(m_service.SaveScreenImageToFile());
+            using (Bitmap image = new Bitmap(File("dialog.png")))
+            {
+                Assert.Equal(Color.Red.ToArgb(), image.GetPixel(20, 15).ToArgb());
+            }
+            IApplication application = (IApplication)InstrumentServiceProvider.GetService<IApplicationContainer>().CurrentApplication;
+            Assert.Equal(File("dialog.png"), application.LastScreenPath);
+            Assert.Equal(File("dialog.png") + "#1", m_states.SavedInfo[DataContainerType.Screen]);
         }
 
         [Fact]
@@ -241,8 +287,10 @@ namespace Graph.Tests
         public void AWaveformSequenceAndPresetFilesGoThroughTheHost()
         {
             m_states.SourceSequence.Add("wave1");
-            m_dialogs.Answer = File("wave.seq");
-            Assert.True(m_service.SaveWaveformSequence(m_folder, "wave.seq"));
+            m_dialogs.Answer = File("earlier.state");
+            m_service.SaveStateToFile(true);
+            m_dialogs.Answer = File("wave");
+            Assert.True(m_service.SaveWaveformSequence(m_folder, "wave"));
             Assert.Equal(new[] { "wave1" }, System.IO.File.ReadAllLines(File("wave.seq")));
 
             System.IO.File.WriteAllLines(File("preset.mask"), new[] { "Mask=On" });
@@ -303,6 +351,13 @@ namespace Graph.Tests
             Assert.Equal(TraceWOAll.min, SaveRecallServiceBase.TraceIndexToTraceWOAll(8));
             Assert.Equal(TraceWOAll.none, SaveRecallServiceBase.TraceIndexToTraceWOAll(int.MinValue));
             Assert.Equal(0, SaveRecallServiceBase.TraceWOAllToTraceIndex(TraceWOAll.w1, true));
+
+            Assert.Equal(TraceWAll.track, SaveRecallServiceBase.TraceIndexToTraceWAll(int.MaxValue, true));
+            Assert.Equal(TraceWAll.none, SaveRecallServiceBase.TraceIndexToTraceWAll(int.MinValue, true));
+            Assert.Equal(int.MaxValue, SaveRecallServiceBase.TraceWAllToTraceIndex(TraceWAll.track, true));
+            Assert.Equal(int.MinValue, SaveRecallServiceBase.TraceWAllToTraceIndex(TraceWAll.none, true));
+            Assert.Equal(TraceWOAll.none, SaveRecallServiceBase.TraceIndexToTraceWOAll(int.MinValue, true));
+            Assert.Equal(int.MinValue, SaveRecallServiceBase.TraceWOAllToTraceIndex(TraceWOAll.none, true));
         }
     }
 }

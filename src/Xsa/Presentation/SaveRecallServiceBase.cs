@@ -1097,7 +1097,7 @@ namespace Xsa.Presentation
 		/// <returns></returns>
 		public static TraceWAll TraceIndexToTraceWAll(int traceIndex, bool zeroBased = false)
 		{
-			if (zeroBased)
+			if (zeroBased && traceIndex != int.MaxValue && traceIndex != int.MinValue)
 			{
 				traceIndex++;
 			}
@@ -1217,7 +1217,7 @@ namespace Xsa.Presentation
 					traceIndex = 1;
 					break;
 			}
-			if (zeroBased)
+			if (zeroBased && traceIndex != int.MaxValue && traceIndex != int.MinValue)
 			{
 				traceIndex--;
 			}
@@ -1242,7 +1242,7 @@ namespace Xsa.Presentation
 		/// <returns></returns>
 		public static TraceWOAll TraceIndexToTraceWOAll(int traceIndex, bool zeroBased = false)
 		{
-			if (zeroBased)
+			if (zeroBased && traceIndex != int.MaxValue && traceIndex != int.MinValue)
 			{
 				traceIndex++;
 			}
@@ -1354,7 +1354,7 @@ namespace Xsa.Presentation
 					traceIndex = 1;
 					break;
 			}
-			if (zeroBased)
+			if (zeroBased && traceIndex != int.MaxValue && traceIndex != int.MinValue)
 			{
 				traceIndex--;
 			}
@@ -1723,6 +1723,11 @@ namespace Xsa.Presentation
 			_savePresentation.InitialDirectory = directory;
 			_savePresentation.GenerateAutoFileName = true;
 			_savePresentation.AutoFilenameStartNumber = auto_number;
+
+			// The screen is saved to the temporary image before the dialog covers it; the chosen
+			// file is copied from there.
+			string tempFile = ScreenImageTempFilePath;
+			DoSaveScreenImageToFile(ref tempFile, true, false);
 
 			SaveRecallDialogResult result = _savePresentation.ShowSaveDialog();
 
@@ -3050,7 +3055,7 @@ namespace Xsa.Presentation
 				{
 
 					string extension = "*.state";
-					if (filter.Contains(extension))
+					if (filter.Contains(extension) && Directory.Exists(_recallPresentation.InitialDirectory))
 					{
 						string[] files = Directory.GetFiles(_recallPresentation.InitialDirectory, extension);
 						if (files.Length > 0)
@@ -3163,7 +3168,8 @@ namespace Xsa.Presentation
 					filter = ids.FileNameFilter;
 					break;
 			}
-			return ShowImportDataFromFileDialog(dataType, index, filter);
+			// A file dialog refuses a filter that ends in '|', as the legacy filters do.
+			return ShowImportDataFromFileDialog(dataType, index, filter.TrimEnd('|'));
 		}
 
 		/// <summary>
@@ -3417,6 +3423,7 @@ namespace Xsa.Presentation
 
 			_savePresentation.Filter = "(*.seq)|*.seq|All (*.*)|*.*";
 			_savePresentation.FileExtension = "seq";
+			_savePresentation.DefaultExt = "seq";
 
 			if (filename == "")
 			{
