@@ -1593,22 +1593,14 @@ namespace Agilent.SA.Graph
             // The alternate and margin colour arrays are created only when missing, sized to the
             // trace count at that moment. Existing arrays keep their length, and every entry is
             // overwritten. The getters return copies, so the filled arrays are handed back.
-            if (CDraw.AltColor == null)
-            {
-                CDraw.SetAltColors(new System.Drawing.Color[Traces.Count]);
-            }
-            Xsa.Presentation.BaseColor.Color[] altColors = CDraw.AltColor;
+            Xsa.Presentation.BaseColor.Color[] altColors = CDraw.AltColor ?? new Xsa.Presentation.BaseColor.Color[Traces.Count];
             for (int i = 0; i < altColors.Length; i++)
             {
                 altColors[i] = colorMetrics.FailColor;
             }
             CDraw.SetAltColors(altColors);
 
-            if (CDraw.MgnColor == null)
-            {
-                CDraw.SetMgnColors(new System.Drawing.Color[Traces.Count]);
-            }
-            Xsa.Presentation.BaseColor.Color[] mgnColors = CDraw.MgnColor;
+            Xsa.Presentation.BaseColor.Color[] mgnColors = CDraw.MgnColor ?? new Xsa.Presentation.BaseColor.Color[Traces.Count];
             for (int i = 0; i < mgnColors.Length; i++)
             {
                 mgnColors[i] = colorMetrics.MarginColor;
