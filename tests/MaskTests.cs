@@ -42,6 +42,26 @@ namespace Graph.Tests
             }
         }
 
+        [Fact]
+        public void WithBothMasksShownThePassMaskIsDrawnWhenTheFailMaskIsEmpty()
+        {
+            SpectralGraph graph = GraphHost.Spectrum();
+            graph.SpectralMask.UpdateMaskData(new double[0], new double[0],
+                                              new[] { 1.2e9, 1.5e9, 1.8e9 }, new[] { -100.0, -95, -100 });
+            CoordMap map = graph.Coordinate;
+            using (Bitmap before = GraphHost.Paint(graph))
+            {
+                graph.SpectralMask.TriggerMask = FmtTriggerMask.FmtTriggerMaskOff;
+                graph.SpectralMask.MaskTrigger = true;
+                using (Bitmap after = GraphHost.Paint(graph))
+                {
+                    int x = map.XTransform(1.6e9);
+                    Rectangle belowLower = Rectangle.FromLTRB(x, map.YTransform(-100), x + 20, map.YTransform(-110));
+                    Assert.True(GraphHost.ChangedPixels(before, after, belowLower) > 50);
+                }
+            }
+        }
+
         /// <summary>The lowest row of a column where the two pictures differ: the edge of a fail fill.</summary>
         private static int FillEdge(Bitmap before, Bitmap after, int x, Rectangle grid)
         {

@@ -92,6 +92,29 @@ namespace Graph.Tests
         }
 
         [Fact]
+        public void ANewYDivisionCountKeepsTheGraticulesOwnSettings()
+        {
+            SpectralGraph graph = GraphHost.Spectrum();
+            graph.Graticule.AutoYAxisUnitConversion = true;
+            graph.YUnitConversion.CurrentUnit = YUnitType.Watt;
+            graph.Graticule.YDivision = 5;
+            GraphHost.Layout(graph);
+            Assert.Equal("3.98 µW", graph.Graticule.YSideAnnotation[1].FormatedString);
+
+            graph = GraphHost.Spectrum();
+            graph.Graticule.YAnnotValues = new double[] { 0, -5, -10, -15, -20, -25, -30, -35, -40, -45, -50 };
+            graph.Graticule.YSideAnnotationFormatType = "F1";
+            graph.Graticule.Visible = false;
+            GraphHost.Layout(graph);
+            graph.Graticule.YDivision = 5;
+            GraphHost.Layout(graph);
+            Assert.Equal(new double[] { 0, -5, -10, -15, -20, -25 }, graph.Graticule.YAnnotValues);
+            Assert.Equal("F1", graph.Graticule.YSideAnnotationFormatType);
+            Assert.Equal(0, graph.CGrid.YTicks);
+            Assert.All(graph.Graticule.YSideAnnotation, label => Assert.False(label.Visible));
+        }
+
+        [Fact]
         public void YLabelsOnALinearScaleAreTakenInVolts()
         {
             SpectralGraph graph = GraphHost.Spectrum();

@@ -373,11 +373,12 @@ namespace Agilent.SA.Graph
             }
             set
             {
-                // Rebuilding the labels drops any Unit, Visible, UseExternalFormat or custom
-                // FormatType set on the old ones. Set those again after changing the division
-                // count. m_value and m_userValue are not resized here.
+                // The rebuilt labels take the graticule's format type, unit conversion and
+                // visibility, and the user values are resized to the new count. Settings put on
+                // one label directly are not kept.
                 if (value > 0 && this.m_yDivision != value)
                 {
+                    string formatType = this.YSideAnnotationFormatType;
                     this.m_yDivision = value;
                     // The map must keep the same division count, since annotation and grid-line
                     // code read both.
@@ -387,8 +388,12 @@ namespace Agilent.SA.Graph
                     for (int i = 0; i <= this.m_yDivision; i++)
                     {
                         this.m_labelDisplay[i] = new TextDisplay("");
-                        this.m_labelDisplay[i].FormatType = "G3";
+                        this.m_labelDisplay[i].FormatType = formatType;
                     }
+                    if (this.m_userValue != null)
+                        System.Array.Resize(ref this.m_userValue, this.m_yDivision + 1);
+                    this.AutoYAxisUnitConversion = this.m_autoYAxisUnitConversion;
+                    this.Visible = this.m_visible;
                 }
             }
         }

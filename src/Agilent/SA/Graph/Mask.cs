@@ -290,10 +290,8 @@ namespace Agilent.SA.Graph
                     e.Graphics.FillPolygon(m_maskBrush, m_points);
 		            break;
                 default:
-		            // If the fail mask has no points, the pass mask is not drawn either, because
-		            // of this early return.
-		            if (!ComputeMaskPoints(FmtMaskType.FmtTypeFail)) return;
-                    e.Graphics.FillPolygon(m_maskBrush, m_points);
+		            if (ComputeMaskPoints(FmtMaskType.FmtTypeFail))
+                        e.Graphics.FillPolygon(m_maskBrush, m_points);
 		            if (!ComputeMaskPoints(FmtMaskType.FmtTypePass)) return;
                     e.Graphics.FillPolygon(m_maskBrush, m_points);
 		            break;
