@@ -383,7 +383,6 @@ namespace Agilent.SA.Graph
                     // The map must keep the same division count, since annotation and grid-line
                     // code read both.
                     this.m_map.YDivision = this.m_yDivision;
-                    this.m_grid.YTicks = (short)this.m_yDivision;
                     this.m_labelDisplay = new TextDisplay[this.m_yDivision + 1];
                     for (int i = 0; i <= this.m_yDivision; i++)
                     {
@@ -393,6 +392,7 @@ namespace Agilent.SA.Graph
                     if (this.m_userValue != null)
                         System.Array.Resize(ref this.m_userValue, this.m_yDivision + 1);
                     this.AutoYAxisUnitConversion = this.m_autoYAxisUnitConversion;
+                    // Sets the grid's Y ticks from the new count, or keeps them at 0 when hidden.
                     this.Visible = this.m_visible;
                 }
             }
