@@ -197,6 +197,8 @@ namespace Graph.Tests
         [Fact]
         public void AScreenImageIsSavedAsAPicture()
         {
+            Assert.Throws<InvalidOperationException>(() => m_service.DoSaveScreenImageToStream(new MemoryStream()));
+            Assert.Equal(1, m_dialogs.SavingCleared);
             m_states.Screen = new System.Windows.Forms.Panel { Width = 40, Height = 30, BackColor = Color.Red };
             string path = File("shot");
 
@@ -237,6 +239,10 @@ namespace Graph.Tests
             Assert.Equal("Spectrum", views.Layout["Window"]);
             Assert.Equal(1, m_dialogs.SavingShown);
             Assert.Equal(1, m_dialogs.SavingCleared);
+            long length = new FileInfo(path).Length;
+            views.Layout.Clear();
+            Assert.True(m_service.DoSaveScreenConfigToFile(ref path));
+            Assert.True(new FileInfo(path).Length < length);
             Assert.False(m_service.DoRecallScreenConfigFromFile(File("none.screen")));
             Assert.Equal("Invalid file name", Messages(true).Last().Message);
         }
@@ -256,6 +262,8 @@ namespace Graph.Tests
             Assert.Empty(m_states.AnalyzerSequence);
             Assert.False(m_service.DoExportSequenceToFile(File("list.csv"), true, true));
             Assert.Equal("Sequences must have the extension .txt", Messages(true).Last().Message);
+            m_dialogs.Answer = File("dialog.csv");
+            Assert.False(m_service.ExportSequenceToFile(true, true));
         }
 
         [Fact]
@@ -312,6 +320,8 @@ namespace Graph.Tests
             Assert.False(m_service.DoSaveStateToFile(ref state, true, true));
             Assert.False(m_service.DoSaveStateToFile(ref trace, false, true));
             Assert.False(m_service.DoExportDataToFile(ref data, DataContainerType.TraceData, 1));
+            m_dialogs.Answer = state;
+            Assert.False(m_service.SaveStateToFile(true));
 
             MessageOrStatusItem[] errors = Messages(true);
             Assert.Equal((int)ScpiStatusNumber.SaveRecallBadFile, errors[0].Id);

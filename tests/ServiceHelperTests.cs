@@ -73,6 +73,27 @@ namespace Graph.Tests
         }
 
         [Fact]
+        public void AnErrorThatComesAgainAfterItsRepeatStaysInItsGroup()
+        {
+            MessageService messages = new MessageService();
+            InstrumentServiceProvider.AddService(typeof(IMessageService), messages);
+            messages.PostErrorMsg(ScpiStatusNumber.SaveRecallBadFile, "bad file");
+            messages.PostErrorMsg(ScpiStatusNumber.SaveRecallBadFile, "bad file");
+            messages.PostErrorMsg(ScpiStatusNumber.SettingsConflict, "bad file");
+            object[] history;
+            messages.GetShowErrorsItems(out history);
+            ((MessageOrStatusItem)history[2]).Id = (int)ScpiStatusNumber.SaveRecallBadFile;
+
+            SystemErrorsHelper helper = new SystemErrorsHelper();
+            helper.UpdateErrorHistoryItems();
+            Assert.Equal(new[] { "232x1", "1232x1" }, helper.ErrorHistoryItems.Select(e => e.Item.Id + "x" + e.RptCount));
+
+            messages.PostErrorMsg(ScpiStatusNumber.SaveRecallExecutionError, "failed");
+            helper.UpdateErrorHistoryItems();
+            Assert.Equal(new[] { "232x1", "1232x1", "230x1" }, helper.ErrorHistoryItems.Select(e => e.Item.Id + "x" + e.RptCount));
+        }
+
+        [Fact]
         public void AnEmptyErrorListGivesNoItems()
         {
             InstrumentServiceProvider.AddService(typeof(IMessageService), new MessageService());

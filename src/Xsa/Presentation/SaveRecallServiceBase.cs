@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Text;
 using System.IO;
 using System.Threading;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Collections;
 using System.Globalization;
@@ -554,7 +556,7 @@ namespace Xsa.Presentation
 					if (!Directory.Exists(directory))
 						Directory.CreateDirectory(directory);
 
-					stream = new FileStream(m_data.Filename, FileMode.OpenOrCreate, FileAccess.Write);
+					stream = new FileStream(m_data.Filename, FileMode.Create, FileAccess.Write);
 
 					IVirtualViewManagerSaveRecall vvm =
 						InstrumentServiceProvider.GetService(typeof(IVirtualViewManager)) as IVirtualViewManagerSaveRecall;
@@ -577,6 +579,28 @@ namespace Xsa.Presentation
 			protected override ScreenConfigFileSaveEventArgs CreateEventArgs(Exception e, bool succeeded)
 			{
 				return new ScreenConfigFileSaveEventArgs(e, m_data.Filename, succeeded);
+			}
+		}
+
+		// Lets a recalled screen configuration file hold only what the view manager saves: tables,
+		// strings, plain values, enums and the view manager's own types.
+		internal class ScreenConfigBinder
+			: SerializationBinder
+		{
+			private Assembly m_views;
+
+			public ScreenConfigBinder(Assembly views)
+			{
+				m_views = views;
+			}
+
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				Type type = Type.GetType(typeName + ", " + assemblyName, false);
+				Type element = type != null && type.IsArray ? type.GetElementType() : type;
+				if (element != null && (element == typeof(Hashtable) || element == typeof(string) || element.IsPrimitive || element.IsEnum || element.Assembly == m_views))
+					return type;
+				throw new SerializationException("Unexpected type in a screen configuration file: " + typeName);
 			}
 		}
 
@@ -1449,9 +1473,7 @@ namespace Xsa.Presentation
 			if (result == SaveRecallDialogResult.OK)
 			{
 				string fileNameActual = _savePresentation.FileName;
-				DoSaveStateWithIacUpdate(currDir, ref fileNameActual, state);
-
-				return true;
+				return DoSaveStateWithIacUpdate(currDir, ref fileNameActual, state);
 			}
 			ResetCurrentDirectory(_savePresentation.FileName, currDir);
 			return false;
@@ -1978,11 +2000,16 @@ namespace Xsa.Presentation
 			// Display a "Saving" advisory.
 			_savePresentation.ShowSavingState();
 
-			// Generate a full screen image.
-			((ISaveRecall)_ism).SaveScreenImage(strm);
-
-			// Release the hold on the "Saving" advisory.
-			_savePresentation.ClearSavingState();
+			try
+			{
+				// Generate a full screen image.
+				((ISaveRecall)_ism).SaveScreenImage(strm);
+			}
+			finally
+			{
+				// Release the hold on the "Saving" advisory.
+				_savePresentation.ClearSavingState();
+			}
 
 			return true;
 		}
@@ -2529,13 +2556,14 @@ namespace Xsa.Presentation
 			//save into file
 			if (result == SaveRecallDialogResult.OK)
 			{
-				if (DoExportSequenceToFile(_savePresentation.FileName, hasSource, hasAnalyzer))
+				bool exported = DoExportSequenceToFile(_savePresentation.FileName, hasSource, hasAnalyzer);
+				if (exported)
 				{
 					iApp.LastStatePath = _savePresentation.FileName;
 				}
 
 				ResetCurrentDirectory(_savePresentation.FileName, currDir);
-				return true;
+				return exported;
 			}
 			ResetCurrentDirectory(_savePresentation.FileName, currDir);
 			return false;
@@ -2929,6 +2957,7 @@ namespace Xsa.Presentation
 				{
 					stream = new FileStream(filename, FileMode.Open, FileAccess.Read);
 					BinaryFormatter serializer = new BinaryFormatter();
+					serializer.Binder = new ScreenConfigBinder(vvm.GetType().Assembly);
 					Hashtable table = serializer.Deserialize(stream) as Hashtable;
 					if (table != null)
 					{

@@ -113,18 +113,21 @@ namespace Xsa.Presentation {
                         }
                         if (currErrId > 0) {
                             if (currErrId < 1000) {  // one of its errors 
-                                // Two errors in a row: the earlier one had no repeats, so it is
-                                // emitted with a count of 1 before the new one takes its place.
+                                // Two errors in a row: the earlier one is emitted with a count of 1
+                                // before the new one takes its place, unless it came again after
+                                // its repeats and was just emitted with their group.
                                 if (tmpErr) {
                                     if (currErrId != prevErrId) {
                                         if (repeatedErrorsCount > 0) {
                                             itemsList.Add(new ShowErrorsItem(currErr, repeatedErrorsCount));
                                             itemsList.Add(new ShowErrorsItem(nextErr, repeatedErrorsCount));
                                             repeatedErrorsCount = 0;
+                                            currErr = null;
                                         }
                                         prevErrId = currErrId;
                                     }
-                                    itemsList.Add(new ShowErrorsItem(currErr));
+                                    if (currErr != null)
+                                        itemsList.Add(new ShowErrorsItem(currErr));
                                     currErr = msgItem;
                                     repLine = true;
                                 } else {
@@ -197,8 +200,9 @@ namespace Xsa.Presentation {
                 }
 
                 // After the loop, an error still held or a group still pending must be emitted, or
-                // the last entries would be lost.
-                if (repLine) { // Leftovers
+                // the last entries would be lost; an error that came again after its repeats goes
+                // with their group.
+                if (repLine && repeatedErrorsCount == 0) { // Leftovers
                     itemsList.Add(new ShowErrorsItem(currErr, 1));
                     repLine = false;
                 } else if (tmpRep) {
