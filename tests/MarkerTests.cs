@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Agilent.SA.Graph;
 using Agilent.SA.Spectrum;
@@ -37,6 +38,22 @@ namespace Graph.Tests
         }
 
         [Fact]
+        public void BackIn2DTheReadoutsSecondLineLosesItsXCaption()
+        {
+            TimeDomainGraph graph = GraphHost.OnForm(new TimeDomainGraph());
+            graph.Traces[0].Update(0, 1e-6, GraphHost.Peak(1000, 400), 1000, 1000);
+            graph.Markers[0].TraceData = graph.Traces[0];
+            graph.Markers[0].Mode = MarkerMode.Normal;
+            graph.Markers[0].XIndex = 400;
+            graph.MarkerReadOut.Is3D = true;
+            GraphHost.Layout(graph);
+            graph.MarkerReadOut.Is3D = false;
+            GraphHost.Layout(graph);
+
+            Assert.Equal("-20 dBm", graph.MarkerReadOut.SecondLineText.FormatedString.Trim());
+        }
+
+        [Fact]
         public void AFixedMarkerIsCentredOnItsPointAndANormalOneStandsAboveIt()
         {
             SpectralGraph graph = WithMarkers(400);
@@ -53,6 +70,39 @@ namespace Graph.Tests
             using (Bitmap bitmap = GraphHost.Paint(graph))
             {
                 Assert.Equal(0, GraphHost.CountPixels(bitmap, below, select));
+            }
+        }
+
+        [Fact]
+        public void TheWingDotIsCentredOnTheWingLine()
+        {
+            SpectralGraph graph = WithMarkers(400);
+            DynamicMarker marker = graph.Markers[0];
+            marker.WidthVisible = true;
+            marker.Width = 2e8;
+            GraphHost.Layout(graph);
+            Point at = marker.DataLocation(graph.Coordinate);
+            using (Bitmap bitmap = GraphHost.Paint(graph))
+            {
+                int wing = Enumerable.Range(0, at.Y).Last(y => bitmap.GetPixel(at.X - 20, y).ToArgb() == marker.WingColor.ToArgb());
+                Assert.Equal(3, GraphHost.CountPixels(bitmap, new Rectangle(at.X, wing - 3, 1, 3), marker.DotColor));
+                Assert.Equal(3, GraphHost.CountPixels(bitmap, new Rectangle(at.X, wing + 1, 1, 3), marker.DotColor));
+            }
+        }
+
+        [Fact]
+        public void AMarkersFloatLocationKeepsItsFractionOfAPixel()
+        {
+            SpectralGraph graph = WithMarkers(400);
+            GraphHost.Layout(graph);
+            CoordMap map = graph.Coordinate;
+            DynamicMarker onTrace = graph.Markers[0];
+            DynamicMarker alone = graph.Markers[1];
+            alone.Location = onTrace.Location = new PointDStr(1.2345e9, -33.37);
+
+            foreach (DynamicMarker marker in new[] { onTrace, alone })
+            {
+                Assert.Equal(new PointF(map.XTransformFloat(1.2345e9), map.YTransformFloat(-33.37)), marker.DataLocationFloat(map));
             }
         }
 

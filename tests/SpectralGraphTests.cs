@@ -206,6 +206,14 @@ namespace Graph.Tests
             Assert.Equal(grid.Left + grid.Width / 4, graph.Indicator.XPosition);
             Assert.Equal(grid.Bottom, graph.Indicator.YPosition);
 
+            graph.Traces[0].Update(1e9, 1e6, GraphHost.Peak(1000, 400), 1000, 1000);
+            BasicTrace viewed = graph.Traces[graph.Traces.Count - 1];
+            viewed.Update(1e9, 1e6, GraphHost.Peak(1000, 400), 1000, 250);
+            viewed.ViewMode = true;
+            graph.Indicator.XPosition = -1;
+            GraphHost.Layout(graph);
+            Assert.Equal(-1, graph.Indicator.XPosition);
+
             graph.SweepTime = 0.5;
             GraphHost.Layout(graph);
             Assert.False(graph.Indicator.Visible);

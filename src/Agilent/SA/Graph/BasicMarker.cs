@@ -90,7 +90,7 @@ namespace Agilent.SA.Graph
 					return m.TransformFloat(location);				
 			}
 			else
-				return m.Transform(location);
+				return m.TransformFloat(location);
 		}
 
 		/// <summary>

@@ -483,8 +483,8 @@ namespace Agilent.SA.Graph {
 
         public System.Drawing.PointF TransformFloat(PointDStr val, DoubleRange xRange, ScaleType xType) {
 
-            float x = XTransform(val.X, xRange, xType);
-            float y = YTransform(val.Y);
+            float x = XTransformFloat(val.X, xRange, xType);
+            float y = YTransformFloat(val.Y);
 
             if (m_hClip) {
                 if (x < m_hI1) {

@@ -685,9 +685,9 @@ namespace Agilent.SA.Graph
         {
             base.OnDrawCustomMarker(e);
             // The marker and NdB drawing is clipped to the graticule area, which is widened by one
-            // pixel on the right. The saved clip is put back before the region is disposed. Marker
-            // text is drawn afterwards with the original clip, so readouts can fall outside the
-            // grid.
+            // pixel on the right. The saved clip is put back before both regions are disposed.
+            // Marker text is drawn afterwards with the original clip, so readouts can fall outside
+            // the grid.
             Region sav = e.Graphics.Clip;
 
             Rectangle r = new Rectangle(m_graticule.DrawArea.X, m_graticule.DrawArea.Y, m_graticule.DrawArea.Width+1,
@@ -702,6 +702,7 @@ namespace Agilent.SA.Graph
 
                 e.Graphics.Clip = sav;
             }
+            sav.Dispose();
             UpdateMarkerText(e.Graphics);
         }
 

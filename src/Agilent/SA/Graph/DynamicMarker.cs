@@ -398,10 +398,10 @@ namespace Agilent.SA.Graph
 
             for (int i = 0; i < dotPt.Length; i++)
             {
-                // The -3 and -2 shift the diamond so its widest middle column is centred on the
-                // point.
+                // The -3 shifts centre the diamond's widest middle column and its middle row on
+                // the point.
                 dotPt[i].X += dataLocation.X + m_wingCtPt.X - 3;
-                dotPt[i].Y += dataLocation.Y + m_wingCtPt.Y - 2;
+                dotPt[i].Y += dataLocation.Y + m_wingCtPt.Y - 3;
             }
 
             Color dotColor = m_dotColor;

@@ -63,7 +63,16 @@ namespace Agilent.SA.Graph
         public bool Is3D
         {
             get { return m_Is3D; }
-            set { m_Is3D = value; }
+            set
+            {
+                // Leaving 3D puts the second line back to right alignment without its X caption.
+                if (m_Is3D && !value)
+                {
+                    m_secondRes.TextAlign = StringAlignment.Far;
+                    m_secondRes.Name = "";
+                }
+                m_Is3D = value;
+            }
         }
 
         public double Chip
@@ -162,8 +171,8 @@ namespace Agilent.SA.Graph
             {
                 if (m_Is3D == true)
                 {
-                    // 3D switches the second and third lines to left alignment, and nothing here
-                    // sets them back to Far.
+                    // 3D switches the second and third lines to left alignment; the Is3D setter
+                    // sets the second line back to Far.
                     m_secondRes.TextAlign = StringAlignment.Near;
                     m_secondRes.Name = "X: ";
                     m_thirdRes.TextAlign = StringAlignment.Near;

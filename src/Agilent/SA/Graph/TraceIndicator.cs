@@ -50,10 +50,10 @@ namespace Agilent.SA.Graph
 			int validPoints = 0;
 			int points = 0;
 
-            int TraceIndex = 0;
+            int TraceIndex = -1;
 
             // Finds the first trace that is still sweeping: it has data, fewer valid points than
-            // total points, and is not in view mode. If none is found, trace 0 is used.
+            // total points, and is not in view mode. If none is found, no indicator is drawn.
             for(int i = 0; i < count; ++i)
 			{
 				if (traces[i].RawData != null)
@@ -68,8 +68,7 @@ namespace Agilent.SA.Graph
 				}
 			}
 
-			// validPoints comes from the last trace examined, not necessarily from TraceIndex.
-			if (validPoints <= 0)
+			if (TraceIndex < 0 || validPoints <= 0)
 				return;
 
             if (m_visible && validPoints < points)
