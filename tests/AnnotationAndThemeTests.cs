@@ -87,6 +87,10 @@ namespace Graph.Tests
             Assert.True(told);
             Assert.Equal(Color.White.ToArgb(), ((Color)graph.BackColor).ToArgb());
             Assert.Equal(flat.TraceColors[0], graph.Traces[0].NormalColor);
+            int dimGreen = (int)System.Math.Round(flat.TraceColors[0].G * 165 / 255.0);
+            Assert.Equal(dimGreen, flat.TraceDimColors[0].G);
+            graph.Traces[0].ViewMode = true;
+            Assert.Equal(dimGreen, graph.Traces[0].CurrentColor.G);
             Assert.Equal(flat.SelectColor, graph.Markers[0].SymbolColor);
             Assert.Equal(flat.SelectColor, graph.HDisplayLines[0].LineColor);
             Agilent.SA.Graph.DrawEngine.Draw engine = ((Agilent.SA.Graph.DrawEngine.DrawEngineCtl)graph).CDraw;

@@ -132,6 +132,22 @@ namespace Graph.Tests
         }
 
         [Fact]
+        public void TheGreyRingsShareTheirLevelsAndAHueTakesTheNearestEntry()
+        {
+            MonoColorRing grey = new MonoColorRing();
+            MonoDColorRing reversed = new MonoDColorRing();
+            double last = 360.0 * (grey.HueColorRingSize - 1) / grey.HueColorRingSize;
+            Assert.Equal(grey.GetColorAtHueInDegrees(last), reversed.GetColorAtHueInDegrees(0));
+            Assert.Equal(grey.GetColorAtHueInDegrees(0), reversed.GetColorAtHueInDegrees(last));
+
+            double step = 360.0 / grey.HueColorRingSize;
+            Assert.Equal(grey.GetColorAtHueInDegrees(step), grey.GetColorAtHueInDegrees(0.7 * step));
+            ThreeDHueColorRing hues = new ThreeDHueColorRing();
+            step = 360.0 / hues.HueColorRingSize;
+            Assert.Equal(hues.GetColorAtHueInDegrees(382 * step), hues.GetColorAtHueInDegrees(382.3 * step));
+        }
+
+        [Fact]
         public void EditorMarkersShowOnTheDarkPlot()
         {
             SpectralGraph graph = WithMask();

@@ -131,6 +131,29 @@ namespace Graph.Tests
         }
 
         [Fact]
+        public void TheVerticalMapPositionLeavesTheChartsYLimitsAndLinLogAutoPutsZeroAtTheBottom()
+        {
+            SpectralGraph graph = GraphHost.Spectrum();
+            CoordMap map = graph.Coordinate;
+            graph.YScale = ScaleType.Lin;
+            map.YMinLin = 0;
+            map.YMaxLin = 1;
+            map.UseVerticalMapPosition = true;
+            map.YMinLin = 0.2;
+            map.YMaxLin = 0.8;
+            Assert.Equal(0, graph.CScale.YMin);
+            Assert.Equal(1, graph.CScale.YMax);
+
+            map.UseVerticalMapPosition = false;
+            map.IsLinLogAuto = true;
+            graph.YScale = ScaleType.Log;
+            map.YMinLin = 10;
+            map.YMaxLin = 1000;
+            map.BottomClipPercent = 10;
+            Assert.True(map.YTransformFloat(0) > map.YTransformFloat(10));
+        }
+
+        [Fact]
         public void ATraceAboveTheReferenceLevelStaysInsideTheGrid()
         {
             SpectralGraph graph = GraphHost.Spectrum();
@@ -172,6 +195,7 @@ namespace Graph.Tests
             Assert.True(units.IsPowerUnit(YUnitType.DbmV));
             Assert.False(units.IsPowerUnit(YUnitType.dBW));
             Assert.Equal(YUnitType.dBuV, units.ConvertToYUnitType(units.ConvertToAntennaAmplitudeUnit(YUnitType.dBuV)));
+            Assert.Equal(YUnitType.dBpT, units.ConvertToYUnitType(units.ConvertToAntennaAmplitudeUnit(YUnitType.dBpT)));
             Assert.Equal(YUnitType.dBm, units.ConvertToYUnitType(units.ConvertToAntennaAmplitudeUnit(YUnitType.Tesla)));
         }
 

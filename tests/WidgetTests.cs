@@ -91,6 +91,8 @@ namespace Graph.Tests
                 Assert.Same(form, container.DoubleClicked);
                 Assert.True(told);
                 Assert.Equal(Color.FromArgb(0xdd, 0xdd, 0xdd), panel.MetricsSelectColor);
+                panel.Theme = Themes.Flat;
+                Assert.Equal((int)Math.Round(panel.MetricsTraceColors[0].G * 165 / 255.0), panel.MetricsTraceDimColors[0].G);
                 panel.Theme = Themes.FlatMono;
                 Assert.Equal(Color.Black, panel.MetricsSelectColor);
             }

@@ -153,7 +153,7 @@ namespace Agilent.SA.Graph
         private Color[] m_trace3DDim = { Color.FromArgb(165, 165, 0), Color.FromArgb(0, 165, 165), Color.FromArgb(165, 0, 165), Color.FromArgb(0, 165, 83), Color.FromArgb(165, 0, 62), Color.FromArgb(62, 0, 165) };
 
         private Color[] m_traceFlat = { Color.FromArgb(255, 162, 0), Color.FromArgb(0, 255, 255), Color.FromArgb(255, 0, 255), Color.FromArgb(0, 255, 127), Color.FromArgb(255, 0, 95), Color.FromArgb(95, 0, 255) };
-        private Color[] m_traceFlatDim = { Color.FromArgb(165, 165, 0), Color.FromArgb(0, 165, 165), Color.FromArgb(165, 0, 165), Color.FromArgb(0, 165, 83), Color.FromArgb(165, 0, 62), Color.FromArgb(62, 0, 165) };
+        private Color[] m_traceFlatDim = { Color.FromArgb(165, 105, 0), Color.FromArgb(0, 165, 165), Color.FromArgb(165, 0, 165), Color.FromArgb(0, 165, 83), Color.FromArgb(165, 0, 62), Color.FromArgb(62, 0, 165) };
 
         private Color[] m_trace3DM = { Color.FromArgb(248, 248, 248), Color.FromArgb(229, 229, 229), Color.FromArgb(145, 145, 145), Color.FromArgb(222, 222, 222), Color.FromArgb(131, 131, 131), Color.FromArgb(83, 83, 83) };
         private Color[] m_trace3DMDim = { Color.FromArgb(161, 161, 161), Color.FromArgb(148, 148, 148), Color.FromArgb(93, 93, 93), Color.FromArgb(144, 144, 144), Color.FromArgb(84, 84, 84), Color.FromArgb(51, 51, 51) };

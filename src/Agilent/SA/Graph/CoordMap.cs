@@ -163,7 +163,7 @@ namespace Agilent.SA.Graph {
                 m_yMin = value;
                 // In log mode without LinLogAuto, the mapping range comes from the reference level
                 // and per-division size, so setting the linear min does not move it; the scale
-                // still receives the current m_vD1.
+                // still receives the current range unless the vertical map position is in use.
                 if (m_yscale == ScaleType.Log) {
                     if (m_isLinLogAuto) {
                         m_vD1 = Math.Log10(m_yMin);
@@ -172,7 +172,7 @@ namespace Agilent.SA.Graph {
                 else if (m_yscale == ScaleType.Lin) {
                     m_vD1 = m_yMin;
                 }
-                m_scale.YMin = m_vD1;
+                UpdateYScale();
             }
         }
         public double YMaxLin {
@@ -188,7 +188,7 @@ namespace Agilent.SA.Graph {
                 else if (m_yscale == ScaleType.Lin) {
                     m_vD2 = m_yMax;
                 }
-                m_scale.YMax = m_vD2;
+                UpdateYScale();
             }
         }
 
@@ -419,7 +419,7 @@ namespace Agilent.SA.Graph {
                 if (m_yscale == ScaleType.Log) {
                     if (yVal <= 0) {
                         //  If log mode, the minimun yVal is based on m_vD1 which is a minimum for the pane.
-                        yVal = m_vD1 * (100+m_bottomClipPerc)/100;
+                        yVal = m_vD1 - Math.Abs(m_vD1) * m_bottomClipPerc / 100;
                     }
                     else {
                         yVal = Math.Log10(yVal);

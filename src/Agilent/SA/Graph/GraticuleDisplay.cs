@@ -1157,9 +1157,8 @@ namespace Agilent.SA.Graph
 
         }
         /// <summary>
-        /// Maps a hue angle to a ring index. The fractional part is compared with half of
-        /// m_degreePerHueIndex, not with 0.5. With the 1530-entry hue ring, 90 degrees gives pos
-        /// 382.5, fraction 0.5 &gt;= 0.1176, so the result is 383.
+        /// Maps a hue angle to the nearest ring index. With the 1530-entry hue ring, 90 degrees
+        /// gives pos 382.5, fraction 0.5 &gt;= 0.5, so the result is 383.
         /// </summary>
         public virtual int GetIndexFromHueDegrees(double hue)
         {
@@ -1168,7 +1167,7 @@ namespace Agilent.SA.Graph
             double outVal = pos - fractional;
             int retval = (int)fractional;
 
-            if (outVal >= (this.m_degreePerHueIndex / 2.0))
+            if (outVal >= 0.5)
             {
                 retval++;
             }
@@ -1326,9 +1325,8 @@ namespace Agilent.SA.Graph
             this.m_degreePerHueIndex = 360.0 / ((double)this.m_hueColorRingSize);//how many degrees traversed per index of hue color ring
             this.m_hueColorRing = new Color[this.m_hueColorRingSize];
 
-            // Entry 0 gets grey 193 and the last entry gets grey 0. The levels come from the entry
-            // count, not from m_colorIndexMin and m_colorIndexMax.
-            this.m_reverseIndex = m_hueColorRingSize - 1;
+            // Entry 0 gets grey 214 and the last entry gets grey 21.
+            this.m_reverseIndex = m_colorIndexMax;
             for (int count = 0; count < this.m_hueColorRingSize; count++)
             {
                 GetRGBFromIndex(m_reverseIndex--, out this.m_red, out this.m_green, out this.m_blue);
@@ -1347,7 +1345,7 @@ namespace Agilent.SA.Graph
         {
             this.m_alpha = (opacity / 100.0) * 255.0;
             // The index counts downward, so it must be reset before each rebuild.
-            this.m_reverseIndex = m_hueColorRingSize - 1;
+            this.m_reverseIndex = m_colorIndexMax;
             for (int count = 0; count < this.m_hueColorRingSize; count++)
             {
                 GetRGBFromIndex(m_reverseIndex--, out this.m_red, out this.m_green, out this.m_blue);

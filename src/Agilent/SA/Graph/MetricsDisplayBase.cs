@@ -56,7 +56,7 @@ namespace Agilent.SA.Graph
 		};
 		private Color[] m_traceFlatDim = new Color[]
 		{
-			Color.FromArgb(165, 165, 0),
+			Color.FromArgb(165, 105, 0),
 			Color.FromArgb(0, 165, 165),
 			Color.FromArgb(165, 0, 165),
 			Color.FromArgb(0, 165, 83),

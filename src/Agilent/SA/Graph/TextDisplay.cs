@@ -124,10 +124,10 @@ namespace Agilent.SA.Graph
                     //Flip the letters 180 degree if drawing to left
                     if (!topToBottom)
                     {
-                        // Rotating 180 degrees about the bottom-right corner maps DrawArea back
-                        // onto itself, so the same rectangle can be reused and the text reads
-                        // bottom to top.
-                        g.TranslateTransform(DrawArea.Right, DrawArea.Bottom);
+                        // Rotating 180 degrees about the centre of DrawArea maps it back onto
+                        // itself, so the same rectangle can be reused and the text reads bottom to
+                        // top.
+                        g.TranslateTransform(DrawArea.Left + DrawArea.Right, DrawArea.Top + DrawArea.Bottom);
                         g.RotateTransform(180.0f);
                     }
 

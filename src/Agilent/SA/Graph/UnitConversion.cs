@@ -102,7 +102,10 @@ namespace Agilent.SA.Graph
                 case AntennaAmplitudeUnit.dBuVPerMeterGHz_Log_ECF:
                     return YUnitType.dBuVPerMeterGHz;
 
-                // Any unmapped unit, including dBpT, falls back to dBm rather than throwing.
+                case AntennaAmplitudeUnit.dBpT:
+                    return YUnitType.dBpT;
+
+                // Any unmapped unit falls back to dBm rather than throwing.
                 default:
                     return YUnitType.dBm;
             }
@@ -110,8 +113,8 @@ namespace Agilent.SA.Graph
 
         public AntennaAmplitudeUnit ConvertToAntennaAmplitudeUnit(YUnitType unit)
         {
-            // Not the inverse of the method above: dBpT maps here but not back, and the ECF
-            // variants and any unlisted unit come back as dBm.
+            // Not the inverse of the method above: the ECF variants and any unlisted unit come
+            // back as dBm.
             switch (unit)
             {
                 case YUnitType.Watt:

@@ -173,9 +173,9 @@ namespace Agilent.SA.Graph
                     if (indexOfSpace > 5)
                     {
                         indexOfSpace = 5;
-                        // The dot in this pattern matches any character, so text such as "0x00"
-                        // also matches and gets replaced.
-                        System.Text.RegularExpressions.Regex re = new System.Text.RegularExpressions.Regex("0.00");
+                        // Only a value that starts with 0.00 or -0.00, a near-zero value written
+                        // past five characters, is replaced.
+                        System.Text.RegularExpressions.Regex re = new System.Text.RegularExpressions.Regex(@"^-?0\.00");
                         if (re.IsMatch(ret.Substring(0, indexOfSpace)))
                         {
                             ret = "0.00";

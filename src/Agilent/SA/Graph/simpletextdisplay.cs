@@ -129,9 +129,9 @@ namespace Agilent.SA.Graph
 
                     if (!topToBottom)
                     {
-                        // Rotating 180 degrees around the bottom-right corner makes the text read
-                        // bottom to top within the same rectangle.
-                        g.TranslateTransform(m_rect.Right, m_rect.Bottom);
+                        // Rotating 180 degrees around the centre of the rectangle makes the text
+                        // read bottom to top within the same rectangle.
+                        g.TranslateTransform(m_rect.Left + m_rect.Right, m_rect.Top + m_rect.Bottom);
                         g.RotateTransform(180);
                     }
                     g.DrawString(m_title, theFont, theBrush, DrawArea, sf);
