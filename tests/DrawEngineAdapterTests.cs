@@ -113,6 +113,42 @@ namespace Graph.Tests
         }
 
         [Fact]
+        public void TheMapKeepsItsUserColoursApartFromItsColourTable()
+        {
+            GTCDrawEngineWinform engine = new GTCDrawEngineWinform();
+            IGTCDrawEngine adapter = new RecordingAdapter(engine);
+            engine.CMap.UserColors = new[] { Color.Red };
+            engine.CMap.Colors = new[] { Color.Blue };
+
+            Assert.Equal(Color.Blue.ToArgb(), ((Color)adapter.CMap.Colors[0]).ToArgb());
+            adapter.CMap.SetColors(new[] { Color.Lime });
+
+            Assert.Equal(Color.Red.ToArgb(), engine.CMap.UserColors[0].ToArgb());
+            Assert.Equal(Color.Lime.ToArgb(), engine.CMap.Colors[0].ToArgb());
+        }
+
+        [Fact]
+        public void TypeArraysReachTheEngineInItsFormAndNullClearsThem()
+        {
+            GTCDrawEngineWinform engine = new GTCDrawEngineWinform();
+            IGTCDrawEngine adapter = new RecordingAdapter(engine);
+
+            adapter.CDraw.SetGraphType(new GraphDrawType[] { Engine.GraphDrawType.BarsOpt });
+            adapter.CDraw.SetLineType(new LineType[] { Engine.LineType.Dot });
+            adapter.CDraw.SetSymTypes(new SymbolDrawType[] { Engine.SymbolDrawType.Symbol });
+            Assert.Equal(new[] { Engine.GraphDrawType.BarsOpt }, engine.CDraw.GraphType);
+            Assert.Equal(new[] { Engine.LineType.Dot }, engine.CDraw.LineTypes);
+            Assert.Equal(new[] { Engine.SymbolDrawType.Symbol }, engine.CDraw.SymTypes);
+
+            adapter.CDraw.SetGraphType((Engine.GraphDrawType[])null);
+            adapter.CDraw.SetLineType((Engine.LineType[])null);
+            adapter.CDraw.SetSymTypes((Engine.SymbolDrawType[])null);
+            Assert.Empty(engine.CDraw.GraphType);
+            Assert.Empty(engine.CDraw.LineTypes);
+            Assert.Empty(engine.CDraw.SymTypes);
+        }
+
+        [Fact]
         public void ColoursKeepTheirChannelsAcrossBothToolkits()
         {
             Xsa.Presentation.BaseColor.Color bridged = Color.FromArgb(10, 20, 30, 40);

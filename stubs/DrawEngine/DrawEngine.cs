@@ -297,7 +297,7 @@ namespace Agilent.SA.Graph.DrawEngine
     public class Map
     {
         public MapType Appearance { get; set; }
-        public Color[] Colors { get; } = new Color[0];
+        public Color[] Colors { get; set; } = new Color[0];
         public Color[] UserColors { get; set; } = new Color[0];
         public MapColorType ColorType { get; set; }
         public int FirstScan { get; set; }

@@ -191,7 +191,7 @@ namespace Agilent.SA.Graph.DrawEngine.Wpf
     public class Map
     {
         public MapType Appearance { get; set; }
-        public MediaColor[] Colors { get; } = new MediaColor[0];
+        public MediaColor[] Colors { get; set; } = new MediaColor[0];
         public MediaColor[] UserColors { get; set; } = new MediaColor[0];
         public int FirstScan { get; set; }
         public int LastScan { get; set; }

@@ -69,7 +69,7 @@ namespace Xsa.Presentation.DrawEngineBase
             // desktop Draw gets the WPF form.
             if (m_drawEngineType is Agilent.SA.Graph.DrawEngine.Draw)
             {
-                Agilent.SA.Graph.DrawEngine.GraphDrawType[] drawTypes = new Agilent.SA.Graph.DrawEngine.GraphDrawType[m_graphTypes.Length];
+                Agilent.SA.Graph.DrawEngine.GraphDrawType[] drawTypes = new Agilent.SA.Graph.DrawEngine.GraphDrawType[m_graphTypes == null ? 0 : m_graphTypes.Length];
                 if (m_graphTypes != null)
                 {
                     for (int i = 0; i < m_graphTypes.Length; i++)
@@ -84,7 +84,7 @@ namespace Xsa.Presentation.DrawEngineBase
             }
             else
             {
-                Agilent.SA.Graph.DrawEngine.Wpf.GraphDrawType[] drawTypes = new Agilent.SA.Graph.DrawEngine.Wpf.GraphDrawType[m_graphTypes.Length];
+                Agilent.SA.Graph.DrawEngine.Wpf.GraphDrawType[] drawTypes = new Agilent.SA.Graph.DrawEngine.Wpf.GraphDrawType[m_graphTypes == null ? 0 : m_graphTypes.Length];
                 if (m_graphTypes != null)
                 {
                     for (int i = 0; i < m_graphTypes.Length; i++)
@@ -104,7 +104,7 @@ namespace Xsa.Presentation.DrawEngineBase
             // can end up converted to the desktop form.
             if (m_drawEngineType is Agilent.SA.Graph.DrawEngine.Draw)
             {
-                Agilent.SA.Graph.DrawEngine.GraphDrawType[] drawTypes = new Agilent.SA.Graph.DrawEngine.GraphDrawType[m_graphTypes.Length];
+                Agilent.SA.Graph.DrawEngine.GraphDrawType[] drawTypes = new Agilent.SA.Graph.DrawEngine.GraphDrawType[m_graphTypes == null ? 0 : m_graphTypes.Length];
                 if (m_graphTypes != null)
                 {
                     for (int i = 0; i < m_graphTypes.Length; i++)
@@ -116,7 +116,7 @@ namespace Xsa.Presentation.DrawEngineBase
             }
             else
             {
-                Agilent.SA.Graph.DrawEngine.Wpf.GraphDrawType[] drawTypes = new Agilent.SA.Graph.DrawEngine.Wpf.GraphDrawType[m_graphTypes.Length];
+                Agilent.SA.Graph.DrawEngine.Wpf.GraphDrawType[] drawTypes = new Agilent.SA.Graph.DrawEngine.Wpf.GraphDrawType[m_graphTypes == null ? 0 : m_graphTypes.Length];
                 if (m_graphTypes != null)
                 {
                     for (int i = 0; i < m_graphTypes.Length; i++)
@@ -130,10 +130,9 @@ namespace Xsa.Presentation.DrawEngineBase
 
         public void SetGraphType(GraphDrawType[] drawEngineType)
         {
-            // No conversion is done here. The caller's array is stored and passed to the engine as
-            // the same reference, so later edits to it show in both.
+            // The engine gets the array in its own form, as from the other overloads.
             m_graphTypes = drawEngineType;
-            m_drawEngineType.GraphType = m_graphTypes;
+            SetGraphType(GraphDrawType.ConvertToGraphDrawTypeWinformArray(m_graphTypes));
         }
     }
 }

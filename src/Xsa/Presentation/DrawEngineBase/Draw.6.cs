@@ -36,9 +36,8 @@ namespace Xsa.Presentation.DrawEngineBase
             // as WPF.
             if (m_drawEngineType.LineTypes is Agilent.SA.Graph.DrawEngine.LineType[])
             {
-                // Length is read before the null check below, so a null result from the conversion
-                // throws here and the check never guards anything.
-                Agilent.SA.Graph.DrawEngine.LineType[] drawType = new Agilent.SA.Graph.DrawEngine.LineType[m_lineTypes.Length];
+                // A null result from the conversion gives the engine an empty array.
+                Agilent.SA.Graph.DrawEngine.LineType[] drawType = new Agilent.SA.Graph.DrawEngine.LineType[m_lineTypes == null ? 0 : m_lineTypes.Length];
                 if (m_lineTypes != null)
                     for (int i = 0; i < m_lineTypes.Length; i++)
                         drawType[i] = (Agilent.SA.Graph.DrawEngine.LineType)m_lineTypes[i];
@@ -47,7 +46,7 @@ namespace Xsa.Presentation.DrawEngineBase
             }
             else
             {
-                Agilent.SA.Graph.DrawEngine.Wpf.LineType[] drawType = new Agilent.SA.Graph.DrawEngine.Wpf.LineType[m_lineTypes.Length];
+                Agilent.SA.Graph.DrawEngine.Wpf.LineType[] drawType = new Agilent.SA.Graph.DrawEngine.Wpf.LineType[m_lineTypes == null ? 0 : m_lineTypes.Length];
                 if (m_lineTypes != null)
                     for (int i = 0; i < m_lineTypes.Length; i++)
                         drawType[i] = (Agilent.SA.Graph.DrawEngine.Wpf.LineType)m_lineTypes[i];
@@ -64,7 +63,7 @@ namespace Xsa.Presentation.DrawEngineBase
             // holder is written back as classic.
             if (m_drawEngineType.LineTypes is Agilent.SA.Graph.DrawEngine.LineType[])
             {
-                Agilent.SA.Graph.DrawEngine.LineType[] drawType = new Agilent.SA.Graph.DrawEngine.LineType[m_lineTypes.Length];
+                Agilent.SA.Graph.DrawEngine.LineType[] drawType = new Agilent.SA.Graph.DrawEngine.LineType[m_lineTypes == null ? 0 : m_lineTypes.Length];
                 if (m_lineTypes != null)
                     for (int i = 0; i < m_lineTypes.Length; i++)
                         drawType[i] = (Agilent.SA.Graph.DrawEngine.LineType)m_lineTypes[i];
@@ -73,7 +72,7 @@ namespace Xsa.Presentation.DrawEngineBase
             }
             else
             {
-                Agilent.SA.Graph.DrawEngine.Wpf.LineType[] drawType = new Agilent.SA.Graph.DrawEngine.Wpf.LineType[m_lineTypes.Length];
+                Agilent.SA.Graph.DrawEngine.Wpf.LineType[] drawType = new Agilent.SA.Graph.DrawEngine.Wpf.LineType[m_lineTypes == null ? 0 : m_lineTypes.Length];
                 if (m_lineTypes != null)
                     for (int i = 0; i < m_lineTypes.Length; i++)
                         drawType[i] = (Agilent.SA.Graph.DrawEngine.Wpf.LineType)m_lineTypes[i];
@@ -84,10 +83,9 @@ namespace Xsa.Presentation.DrawEngineBase
 
         public void SetLineType(Xsa.Presentation.BaseColor.LineType[] drawEngineType)
         {
-            // The caller's array is stored as is and shared by both fields, so later edits by the
-            // caller change what this instance holds.
+            // The engine gets the array in its own form, as from the other overloads.
             m_lineTypes = drawEngineType;
-            m_drawEngineType.LineTypes = m_lineTypes;
+            SetLineType(Xsa.Presentation.BaseColor.LineType.ConvertToLineTypeWinformArray(m_lineTypes));
         }
 
         /// <summary>

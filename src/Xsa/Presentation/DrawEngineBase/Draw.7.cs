@@ -21,7 +21,7 @@ namespace Xsa.Presentation.DrawEngineBase
             // type as the one it replaces.
             if (m_drawEngineType.SymTypes is Agilent.SA.Graph.DrawEngine.SymbolDrawType[])
             {
-                Agilent.SA.Graph.DrawEngine.SymbolDrawType[] tmpdrawEngineType = new Agilent.SA.Graph.DrawEngine.SymbolDrawType[m_symTypes.Length];
+                Agilent.SA.Graph.DrawEngine.SymbolDrawType[] tmpdrawEngineType = new Agilent.SA.Graph.DrawEngine.SymbolDrawType[m_symTypes == null ? 0 : m_symTypes.Length];
                 if (m_symTypes != null)
                 {
                     for (int i = 0; i < m_symTypes.Length; i++)
@@ -35,7 +35,7 @@ namespace Xsa.Presentation.DrawEngineBase
             }
             else
             {
-                Agilent.SA.Graph.DrawEngine.Wpf.SymbolDrawType[] tmpdrawEngineType = new Agilent.SA.Graph.DrawEngine.Wpf.SymbolDrawType[m_symTypes.Length];
+                Agilent.SA.Graph.DrawEngine.Wpf.SymbolDrawType[] tmpdrawEngineType = new Agilent.SA.Graph.DrawEngine.Wpf.SymbolDrawType[m_symTypes == null ? 0 : m_symTypes.Length];
                 if (m_symTypes != null)
                 {
                     for (int i = 0; i < m_symTypes.Length; i++)
@@ -57,7 +57,7 @@ namespace Xsa.Presentation.DrawEngineBase
 
             if (m_drawEngineType.SymTypes is Agilent.SA.Graph.DrawEngine.SymbolDrawType[])
             {
-                Agilent.SA.Graph.DrawEngine.SymbolDrawType[] tmpdrawEngineType = new Agilent.SA.Graph.DrawEngine.SymbolDrawType[m_symTypes.Length];
+                Agilent.SA.Graph.DrawEngine.SymbolDrawType[] tmpdrawEngineType = new Agilent.SA.Graph.DrawEngine.SymbolDrawType[m_symTypes == null ? 0 : m_symTypes.Length];
                 if (m_symTypes != null)
                 {
                     for (int i = 0; i < m_symTypes.Length; i++)
@@ -69,7 +69,7 @@ namespace Xsa.Presentation.DrawEngineBase
             }
             else
             {
-                Agilent.SA.Graph.DrawEngine.Wpf.SymbolDrawType[] tmpdrawEngineType = new Agilent.SA.Graph.DrawEngine.Wpf.SymbolDrawType[m_symTypes.Length];
+                Agilent.SA.Graph.DrawEngine.Wpf.SymbolDrawType[] tmpdrawEngineType = new Agilent.SA.Graph.DrawEngine.Wpf.SymbolDrawType[m_symTypes == null ? 0 : m_symTypes.Length];
                 if (m_symTypes != null)
                 {
                     for (int i = 0; i < m_symTypes.Length; i++)
@@ -84,9 +84,8 @@ namespace Xsa.Presentation.DrawEngineBase
         public void SetSymTypes(SymbolDrawType[] drawEngineType)
         {
             m_symTypes = drawEngineType;
-            // No copy is made here. The cache and the engine receive the caller's array reference
-            // as is.
-            m_drawEngineType.SymTypes = m_symTypes;
+            // The engine gets the array in its own form, as from the other overloads.
+            SetSymTypes(SymbolDrawType.ConvertToSymbolDrawTypeWinformArray(m_symTypes));
         }
 
         /// <summary>

@@ -271,7 +271,7 @@ namespace Xsa.Presentation.DrawEngineBase
             }
             if (null != m_colors)
             {
-                m_drawEngineType.UserColors = m_colors;
+                m_drawEngineType.Colors = m_colors;
             }
         }
 
@@ -287,7 +287,7 @@ namespace Xsa.Presentation.DrawEngineBase
             }
             if (null != m_colors)
             {
-                m_drawEngineType.UserColors = m_colors;
+                m_drawEngineType.Colors = m_colors;
             }
         }
 
@@ -303,7 +303,7 @@ namespace Xsa.Presentation.DrawEngineBase
             }
             if (null != m_colors)
             {
-                m_drawEngineType.UserColors = m_colors;
+                m_drawEngineType.Colors = m_colors;
             }
         }
 
@@ -358,11 +358,11 @@ namespace Xsa.Presentation.DrawEngineBase
         {
             if (null == m_colors)
             {
-                m_colors = new ColorArrayConverter(m_drawEngineType.UserColors);
+                m_colors = new ColorArrayConverter(m_drawEngineType.Colors);
             }
             else
             {
-                m_colors.SetColors(m_drawEngineType.UserColors);
+                m_colors.SetColors(m_drawEngineType.Colors);
             }
             outputColor = (System.Drawing.Color[])m_colors;
         }
@@ -371,11 +371,11 @@ namespace Xsa.Presentation.DrawEngineBase
         {
             if (null == m_colors)
             {
-                m_colors = new ColorArrayConverter(m_drawEngineType.UserColors);
+                m_colors = new ColorArrayConverter(m_drawEngineType.Colors);
             }
             else
             {
-                m_colors.SetColors(m_drawEngineType.UserColors);
+                m_colors.SetColors(m_drawEngineType.Colors);
             }
             outputColor = (System.Windows.Media.Color[])m_colors;
         }
@@ -384,11 +384,11 @@ namespace Xsa.Presentation.DrawEngineBase
         {
             if (null == m_colors)
             {
-                m_colors = new ColorArrayConverter(m_drawEngineType.UserColors);
+                m_colors = new ColorArrayConverter(m_drawEngineType.Colors);
             }
             else
             {
-                m_colors.SetColors(m_drawEngineType.UserColors);
+                m_colors.SetColors(m_drawEngineType.Colors);
             }
             outputColor = (BaseColor.Color[])m_colors;
         }
