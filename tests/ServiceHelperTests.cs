@@ -91,6 +91,12 @@ namespace Graph.Tests
             messages.PostErrorMsg(ScpiStatusNumber.SaveRecallExecutionError, "failed");
             helper.UpdateErrorHistoryItems();
             Assert.Equal(new[] { "232x1", "1232x1", "230x1" }, helper.ErrorHistoryItems.Select(e => e.Item.Id + "x" + e.RptCount));
+
+            messages.PostErrorMsg(ScpiStatusNumber.SaveRecallBadFile, "bad file");
+            messages.GetShowErrorsItems(out history);
+            ((MessageOrStatusItem)history[4]).Id = 1000 + (int)ScpiStatusNumber.SaveRecallBadFile;
+            helper.UpdateErrorHistoryItems();
+            Assert.Equal(new[] { "232x1", "1232x1", "230x1", "1232x1" }, helper.ErrorHistoryItems.Select(e => e.Item.Id + "x" + e.RptCount));
         }
 
         [Fact]

@@ -122,6 +122,7 @@ namespace Xsa.Presentation {
                                             itemsList.Add(new ShowErrorsItem(currErr, repeatedErrorsCount));
                                             itemsList.Add(new ShowErrorsItem(nextErr, repeatedErrorsCount));
                                             repeatedErrorsCount = 0;
+                                            tmpRep = false;
                                             currErr = null;
                                         }
                                         prevErrId = currErrId;

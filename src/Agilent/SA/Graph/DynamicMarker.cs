@@ -398,8 +398,8 @@ namespace Agilent.SA.Graph
 
             for (int i = 0; i < dotPt.Length; i++)
             {
-                // The -3 shifts centre the diamond's widest middle column and its middle row on
-                // the point.
+                // Shifting by -3 both ways centres the diamond's widest middle column and its
+                // middle row on the point.
                 dotPt[i].X += dataLocation.X + m_wingCtPt.X - 3;
                 dotPt[i].Y += dataLocation.Y + m_wingCtPt.Y - 3;
             }
