@@ -131,8 +131,7 @@ namespace Xsa.Presentation.DrawEngineBase
         public void SetGraphType(GraphDrawType[] drawEngineType)
         {
             // The engine gets the array in its own form, as from the other overloads.
-            m_graphTypes = drawEngineType;
-            SetGraphType(GraphDrawType.ConvertToGraphDrawTypeWinformArray(m_graphTypes));
+            SetGraphType(GraphDrawType.ConvertToGraphDrawTypeWinformArray(drawEngineType));
         }
     }
 }

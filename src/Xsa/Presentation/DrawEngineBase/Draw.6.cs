@@ -84,8 +84,7 @@ namespace Xsa.Presentation.DrawEngineBase
         public void SetLineType(Xsa.Presentation.BaseColor.LineType[] drawEngineType)
         {
             // The engine gets the array in its own form, as from the other overloads.
-            m_lineTypes = drawEngineType;
-            SetLineType(Xsa.Presentation.BaseColor.LineType.ConvertToLineTypeWinformArray(m_lineTypes));
+            SetLineType(Xsa.Presentation.BaseColor.LineType.ConvertToLineTypeWinformArray(drawEngineType));
         }
 
         /// <summary>

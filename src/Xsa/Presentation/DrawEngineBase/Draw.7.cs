@@ -83,9 +83,8 @@ namespace Xsa.Presentation.DrawEngineBase
 
         public void SetSymTypes(SymbolDrawType[] drawEngineType)
         {
-            m_symTypes = drawEngineType;
             // The engine gets the array in its own form, as from the other overloads.
-            SetSymTypes(SymbolDrawType.ConvertToSymbolDrawTypeWinformArray(m_symTypes));
+            SetSymTypes(SymbolDrawType.ConvertToSymbolDrawTypeWinformArray(drawEngineType));
         }
 
         /// <summary>
