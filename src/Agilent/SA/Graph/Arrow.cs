@@ -211,7 +211,7 @@ namespace Agilent.SA.Graph
 		}
 
         /// <summary>
-        /// This method draws the symbol as two arrows of a user determined column from the top of the CCoornMap to bottom.
+        /// This method draws the symbol as two arrows of a user determined column from the top of the CoordMap to bottom.
         /// </summary>
         /// <param name="g">Graphics object that the Arrow will use</param>
         /// <param name="x">Column of the desired symbol</param>

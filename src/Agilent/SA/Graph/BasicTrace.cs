@@ -1373,8 +1373,7 @@ namespace Agilent.SA.Graph
 
                     for (int i = 0; i < RawData.Length; ++i)
                     {
-                        double temp = Math.Log10(RawData[i].Y);
-                        m_traceBuffer[i] = (float)temp;
+                        m_traceBuffer[i] = (float)Math.Log10(RawData[i].Y);
                     }
 
                     xpdata = RawData.X;

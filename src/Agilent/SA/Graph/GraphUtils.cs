@@ -427,8 +427,7 @@ namespace Agilent.SA.Graph
                 returnVal = Math.Pow(10, val);
                 return returnVal / (Math.Pow(10, Math.Floor(val)));
             }
-            double tmpVal = Math.Log10(val);
-            return val / Math.Pow(10, Math.Floor(tmpVal));
+            return val / Math.Pow(10, Math.Floor(Math.Log10(val)));
         }
 
 
@@ -558,8 +557,7 @@ namespace Agilent.SA.Graph
             using (var writer = new StringWriter())
             {
                 document.Save(writer);
-                var result = writer.ToString();
-                return result;
+                return writer.ToString();
             }
         }
 

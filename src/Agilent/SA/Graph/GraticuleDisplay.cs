@@ -204,13 +204,13 @@ namespace Agilent.SA.Graph
                                                             (this.m_map.BottomClipPercent / 100.0));
             
             this.m_dataOrigY = (int)(parentHeight * this.m_map.TopClipPercent * 0.01 * sclPercent);
-            int marginBottomForThisTemporary = (int)(parentHeight * this.m_map.BottomClipPercent * 0.01 * sclPercent);
+            int marginBottom = (int)(parentHeight * this.m_map.BottomClipPercent * 0.01 * sclPercent);
             // The 2 pixels and the histogram offset are kept free on the right in both layouts.
             this.m_dataWidth = parentWidth - this.m_dataOrigX - 2 - this.m_histogramOffset;
-            this.m_dataHeight = (parentHeight - this.m_dataOrigY - marginBottomForThisTemporary);
+            this.m_dataHeight = (parentHeight - this.m_dataOrigY - marginBottom);
 
             // The caller uses this bottom margin for the annotation perimeter.
-            return marginBottomForThisTemporary;
+            return marginBottom;
         }
 
         /// <summary>
@@ -225,11 +225,11 @@ namespace Agilent.SA.Graph
             this.m_allAnnotationOn = annotationOn;
             // With annotation on, the configured bottom margin is used. Otherwise the clip-derived
             // margin replaces it.
-            int marginBottomForThisTemporary = this.m_yMarginBottom;
+            int marginBottom = this.m_yMarginBottom;
 
             if (!annotationOn)
             {
-                marginBottomForThisTemporary = UpdateWholeScreenSize(parentWidth, parentHeight, annotationOn);
+                marginBottom = UpdateWholeScreenSize(parentWidth, parentHeight, annotationOn);
             }
             else
             {
@@ -250,7 +250,7 @@ namespace Agilent.SA.Graph
             this.m_annot.TextPerimeter = new DrawEngine.Perimeter(this.m_dataOrigX,
                                                         this.m_dataOrigY,
                                                         this.m_parentWidth - this.m_dataOrigX - this.m_dataWidth,
-                                                        marginBottomForThisTemporary,
+                                                        marginBottom,
                                                         DrawEngine.PerimeterUnit.Percentage);
 
             if (this.m_map != null)
@@ -595,8 +595,8 @@ namespace Agilent.SA.Graph
             int tempDataPosX = 0;
             int previousDataPositionX = 0;
 
-            double range1FreqBegin = (System.Math.Log10((double)this.m_map.HorzDoubleRange.RangeBegin));
-            double range1FreqEnd = (System.Math.Log10((double)this.m_map.HorzDoubleRange.RangeEnd));
+            double range1FreqBegin = System.Math.Log10(this.m_map.HorzDoubleRange.RangeBegin);
+            double range1FreqEnd = System.Math.Log10(this.m_map.HorzDoubleRange.RangeEnd);
 
             // Whole decades are truncated. For 10 Hz to 10 kHz with a 600-pixel span, decadeNum is
             // 3 and multiply is 200 pixels per decade, so j = 2 lands at 200 * 0.301 = 60.
@@ -613,7 +613,7 @@ namespace Agilent.SA.Graph
                 {
                     // j = 10 lands on the start of the next decade, where j = 1 (Log10 1 = 0)
                     // draws the same line again.
-                    tempDataPosX = previousDataPositionX + (int)(multiply * System.Math.Log10((double)j));
+                    tempDataPosX = previousDataPositionX + (int)(multiply * System.Math.Log10(j));
                     // Lines from here on would fall outside the data area. Only the inner loop is
                     // left, so later decades start again from their own offset.
                     if (tempDataPosX >= this.m_dataWidth)
@@ -966,13 +966,13 @@ namespace Agilent.SA.Graph
                 }
                 for (int i = 1; i < this.m_yDivision; i++)
                 {
-                    int hx;
-                    m_grid.GridRectangle.GetY(out hx);
+                    int gridTop;
+                    m_grid.GridRectangle.GetY(out gridTop);
                     int tmpHeight;
                     m_grid.GridRectangle.GetHeight(out tmpHeight);
                     // Centres the label on line i. With top 50, height 500 and 10 divisions, line
                     // 3 sits at 200 minus half the font height.
-                    int tmpExtY = hx + tmpHeight * i / this.m_yDivision - this.m_sideAnnotFont.Height / 2;
+                    int tmpExtY = gridTop + tmpHeight * i / this.m_yDivision - this.m_sideAnnotFont.Height / 2;
                     if (this.m_showYAnnotOnRight)
                     {
                         this.m_labelDisplay[i].DrawArea = new Rectangle(this.m_xMarginLeftAdjusted + this.m_dataWidth - 3,
@@ -1190,7 +1190,7 @@ namespace Agilent.SA.Graph
         public ThreeDHueColorRing()
             : base()
         {
-            this.m_alpha = (double)(255);
+            this.m_alpha = 255;
             this.m_colorIndexMax = 255;
             this.m_colorIndexMin = 0;
 
@@ -1259,7 +1259,7 @@ namespace Agilent.SA.Graph
         public MonoColorRing()
             : base()
         {
-            this.m_alpha = (double)(255);
+            this.m_alpha = 255;
             this.m_colorIndexMax = 214;
             this.m_colorIndexMin = 21;
 
@@ -1315,7 +1315,7 @@ namespace Agilent.SA.Graph
         public MonoDColorRing()
             : base()
         {
-            this.m_alpha = (double)(255);
+            this.m_alpha = 255;
             this.m_colorIndexMax = 214;
             this.m_colorIndexMin = 21;
 

@@ -77,7 +77,7 @@ namespace Agilent.SA.Graph
                 {
 				    // Linear X axis: the marker sits at the swept fraction of the width, e.g. 250
 				    // of 1000 points on a 600-pixel width is 150 pixels right of Xorig.
-				    m_xpos = (int)(graticule.Xorig + ((Double)validPoints / (Double)points) * graticule.DrawArea.Width);
+				    m_xpos = (int)(graticule.Xorig + ((double)validPoints / points) * graticule.DrawArea.Width);
                 }
                 else
                 {
