@@ -52,13 +52,11 @@ namespace Xsa.Presentation.BaseColor
 
         public static implicit operator Color(DrawColor drawEngineType)
         {
-            Color ret = new Color(drawEngineType);
-            return ret;
+            return new Color(drawEngineType);
         }
         public static implicit operator Color(MedColor drawEngineType)
         {
-            Color ret = new Color(drawEngineType);
-            return ret;
+            return new Color(drawEngineType);
         }
 
         public static DrawColor ConvertToDraw(MedColor mediaColor)
@@ -161,18 +159,15 @@ namespace Xsa.Presentation.BaseColor
 
         public static implicit operator ColorArrayConverter(DrawColor[] drawColors)
         {
-            ColorArrayConverter ret = new ColorArrayConverter(drawColors);
-            return ret;
+            return new ColorArrayConverter(drawColors);
         }
         public static implicit operator ColorArrayConverter(MedColor[] mediaColors)
         {
-            ColorArrayConverter ret = new ColorArrayConverter(mediaColors);
-            return ret;
+            return new ColorArrayConverter(mediaColors);
         }
         public static implicit operator ColorArrayConverter(Color[] baseColors)
         {
-            ColorArrayConverter ret = new ColorArrayConverter(baseColors);
-            return ret;
+            return new ColorArrayConverter(baseColors);
         }
 
         public static implicit operator MedColor[] (ColorArrayConverter localColor)

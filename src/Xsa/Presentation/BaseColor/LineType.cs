@@ -53,13 +53,11 @@ namespace Xsa.Presentation.BaseColor
 
         public static implicit operator LineType(Agilent.SA.Graph.DrawEngine.LineType drawEngineType)
         {
-            LineType ret = new LineType(drawEngineType);
-            return ret;
+            return new LineType(drawEngineType);
         }
         public static implicit operator LineType(Agilent.SA.Graph.DrawEngine.Wpf.LineType drawEngineType)
         {
-            LineType ret = new LineType(drawEngineType);
-            return ret;
+            return new LineType(drawEngineType);
         }
 
         /// <summary>

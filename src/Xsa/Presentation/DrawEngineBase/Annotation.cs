@@ -50,13 +50,11 @@ namespace Xsa.Presentation.DrawEngineBase
         }
         public static implicit operator Annotation(Agilent.SA.Graph.DrawEngine.Annotation drawEngineType)
         {
-            Annotation annotation = new Annotation(drawEngineType);
-            return annotation;
+            return new Annotation(drawEngineType);
         }
         public static implicit operator Annotation(Agilent.SA.Graph.DrawEngine.Wpf.Annotation drawEngineType)
         {
-            Annotation annotation = new Annotation(drawEngineType);
-            return annotation;
+            return new Annotation(drawEngineType);
         }
         public bool XVisible
         {

@@ -44,13 +44,11 @@ namespace Xsa.Presentation.DrawEngineBase {
         }
 
         public static implicit operator BarDrawType(Agilent.SA.Graph.DrawEngine.BarDrawType drawEngineType) {
-            BarDrawType xsaDrawEngineType = new BarDrawType(drawEngineType);
-            return xsaDrawEngineType;
+            return new BarDrawType(drawEngineType);
         }
 
         public static implicit operator BarDrawType(Agilent.SA.Graph.DrawEngine.Wpf.BarDrawType drawEngineType) {
-            BarDrawType xsaDrawEngineType = new BarDrawType(drawEngineType);
-            return xsaDrawEngineType;
+            return new BarDrawType(drawEngineType);
         }
 
         /// <summary>

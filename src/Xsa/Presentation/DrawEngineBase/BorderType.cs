@@ -56,13 +56,11 @@ namespace Xsa.Presentation.DrawEngineBase
         /// </summary>
         public static implicit operator BorderType(Agilent.SA.Graph.DrawEngine.BorderType drawEngineType)
         {
-            var borderType = new BorderType(drawEngineType);
-            return borderType;
+            return new BorderType(drawEngineType);
         }
         public static implicit operator BorderType(Agilent.SA.Graph.DrawEngine.Wpf.BorderType drawEngineType)
         {
-            var borderType = new BorderType(drawEngineType);
-            return borderType;
+            return new BorderType(drawEngineType);
         }
         /// <param name="drawEngineTypeWpf">Wpf type</param>
         public static Agilent.SA.Graph.DrawEngine.BorderType ConvertToWinform(Agilent.SA.Graph.DrawEngine.Wpf.BorderType drawEngineTypeWpf)

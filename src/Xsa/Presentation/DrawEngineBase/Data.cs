@@ -73,14 +73,12 @@ namespace Xsa.Presentation.DrawEngineBase
         /// </summary>
         public static implicit operator Data(Agilent.SA.Graph.DrawEngine.Data drawEngineType)
         {
-            Data result = new Data(drawEngineType);
-            return result;
+            return new Data(drawEngineType);
         }
 
         public static implicit operator Data(Agilent.SA.Graph.DrawEngine.Wpf.Data drawEngineType)
         {
-            Data result = new Data(drawEngineType);
-            return result;
+            return new Data(drawEngineType);
         }
 
         public void DataSet(double[] arrData, bool bComplex, bool bX, int nCnt, int nOffset)

@@ -79,14 +79,12 @@ namespace Xsa.Presentation.DrawEngineBase
         {
             // Each conversion from an engine object builds a new wrapper, so colour caches are not
             // shared between wrappers of the same engine object.
-            Draw wpfDrawType = new Draw(drawEngineType);
-            return wpfDrawType;
+            return new Draw(drawEngineType);
         }
 
         static public implicit operator Draw(Agilent.SA.Graph.DrawEngine.Wpf.Draw drawEngineType)
         {
-            Draw wpfDrawType = new Draw(drawEngineType);
-            return wpfDrawType;
+            return new Draw(drawEngineType);
         }
         #endregion
 

@@ -42,13 +42,11 @@ namespace Xsa.Presentation.DrawEngineBase {
         }
 
         public static implicit operator GraphDrawType(Agilent.SA.Graph.DrawEngine.GraphDrawType drawEngineType) {
-            GraphDrawType xsaDrawEngineType = new GraphDrawType(drawEngineType);
-            return xsaDrawEngineType;
+            return new GraphDrawType(drawEngineType);
         }
 
         public static implicit operator GraphDrawType(Agilent.SA.Graph.DrawEngine.Wpf.GraphDrawType drawEngineType) {
-            GraphDrawType xsaDrawEngineType = new GraphDrawType(drawEngineType);
-            return xsaDrawEngineType;
+            return new GraphDrawType(drawEngineType);
         }
 
         /// <summary>

@@ -66,13 +66,11 @@ namespace Xsa.Presentation.DrawEngineBase
         {
             // Each conversion creates a new wrapper around the same engine grid. Two wrappers of
             // one grid are therefore different objects, and setting one is seen through the other.
-            Grid gridDrawEngine = new Grid(drawEngineType);            
-            return gridDrawEngine;
+            return new Grid(drawEngineType);
         }
         public static implicit operator Grid(Agilent.SA.Graph.DrawEngine.Wpf.Grid drawEngineType)
         {
-            Grid gridDrawEngine = new Grid(drawEngineType);
-            return gridDrawEngine;
+            return new Grid(drawEngineType);
         }
 
 

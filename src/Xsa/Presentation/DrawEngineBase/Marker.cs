@@ -61,14 +61,12 @@ namespace Xsa.Presentation.DrawEngineBase
         /// </summary>
         public static implicit operator Marker(Agilent.SA.Graph.DrawEngine.Marker drawEngineType)
         {
-            Marker newClass = new Marker(drawEngineType);
-            return newClass;
+            return new Marker(drawEngineType);
         }
 
         public static implicit operator Marker(Agilent.SA.Graph.DrawEngine.Wpf.Marker drawEngineType)
         {
-            Marker newClass = new Marker(drawEngineType);
-            return newClass;
+            return new Marker(drawEngineType);
         }
 
 

@@ -55,14 +55,12 @@ namespace Xsa.Presentation.DrawEngineBase
 
         public static implicit operator Xsa.Presentation.DrawEngineBase.Rectangle(System.Drawing.Rectangle drawEngineType)
         {
-            Xsa.Presentation.DrawEngineBase.Rectangle rect = new Xsa.Presentation.DrawEngineBase.Rectangle(drawEngineType);
-            return rect;
+            return new Xsa.Presentation.DrawEngineBase.Rectangle(drawEngineType);
         }
 
         public static implicit operator Xsa.Presentation.DrawEngineBase.Rectangle(System.Windows.Rect drawEngineType)
         {
-            Xsa.Presentation.DrawEngineBase.Rectangle rect = new Xsa.Presentation.DrawEngineBase.Rectangle(drawEngineType);
-            return rect;
+            return new Xsa.Presentation.DrawEngineBase.Rectangle(drawEngineType);
         }
 
 
@@ -72,14 +70,12 @@ namespace Xsa.Presentation.DrawEngineBase
 
         public static System.Drawing.Rectangle ConvertToDraw(System.Windows.Rect winRec)
         {
-            var drawRec = new System.Drawing.Rectangle(Convert.ToInt32(Math.Round(winRec.X)), Convert.ToInt32(Math.Round(winRec.Y)), Convert.ToInt32(Math.Round(winRec.Width)), Convert.ToInt32(Math.Round(winRec.Height)));
-            return drawRec;
+            return new System.Drawing.Rectangle(Convert.ToInt32(Math.Round(winRec.X)), Convert.ToInt32(Math.Round(winRec.Y)), Convert.ToInt32(Math.Round(winRec.Width)), Convert.ToInt32(Math.Round(winRec.Height)));
         }
 
         public static System.Windows.Rect ConvertToWin(System.Drawing.Rectangle drawRect)
         {
-            var winRect =  new System.Windows.Rect(drawRect.X, drawRect.Y, drawRect.Width, drawRect.Height);
-            return winRect;
+            return new System.Windows.Rect(drawRect.X, drawRect.Y, drawRect.Width, drawRect.Height);
         }
 
 

@@ -71,14 +71,12 @@ namespace Xsa.Presentation.DrawEngineBase
         /// </summary>
         public static implicit operator Scale(Agilent.SA.Graph.DrawEngine.Scale drawEngineType)
         {
-            Scale nativeType = new Scale(drawEngineType);
-            return nativeType;
+            return new Scale(drawEngineType);
         }
 
         public static implicit operator Scale(Agilent.SA.Graph.DrawEngine.Wpf.Scale drawEngineType)
         {
-            Scale nativeType = new Scale(drawEngineType);
-            return nativeType;
+            return new Scale(drawEngineType);
         }
 
         /// <summary>

@@ -60,13 +60,11 @@ namespace Xsa.Presentation.DrawEngineBase
         /// </summary>
         public static implicit operator Trace(Agilent.SA.Graph.DrawEngine.Trace drawEngineType)
         {
-            Trace tmp = new Trace(drawEngineType);
-            return tmp;
+            return new Trace(drawEngineType);
         }
         public static implicit operator Trace(Agilent.SA.Graph.DrawEngine.Wpf.Trace drawEngineType)
         {
-            Trace tmp = new Trace(drawEngineType);
-            return tmp;
+            return new Trace(drawEngineType);
         }
 
         /// <summary>

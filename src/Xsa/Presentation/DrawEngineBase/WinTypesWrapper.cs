@@ -73,14 +73,12 @@ namespace Xsa.Presentation.DrawEngineBase
         /// </summary>
         public static implicit operator StateType(Agilent.SA.Graph.DrawEngine.StateType drawEngineType)
         {
-            StateType wrapper = new StateType(drawEngineType);
-            return wrapper;
+            return new StateType(drawEngineType);
         }
 
         public static implicit operator StateType(Agilent.SA.Graph.DrawEngine.Wpf.StateType drawEngineType)
         {
-            StateType wrapper = new StateType(drawEngineType);
-            return wrapper;
+            return new StateType(drawEngineType);
         }
 
         /// <summary>
@@ -156,14 +154,12 @@ namespace Xsa.Presentation.DrawEngineBase
 
         public static implicit operator SymbolDrawType(Agilent.SA.Graph.DrawEngine.SymbolDrawType drawEngineType)
         {
-            SymbolDrawType wrapper = new SymbolDrawType(drawEngineType);
-            return wrapper;
+            return new SymbolDrawType(drawEngineType);
         }
 
         public static implicit operator SymbolDrawType(Agilent.SA.Graph.DrawEngine.Wpf.SymbolDrawType drawEngineType)
         {
-            SymbolDrawType wrapper = new SymbolDrawType(drawEngineType);
-            return wrapper;
+            return new SymbolDrawType(drawEngineType);
         }
 
         /// <summary>
@@ -312,14 +308,12 @@ namespace Xsa.Presentation.DrawEngineBase
 
         public static implicit operator GridDrawType(Agilent.SA.Graph.DrawEngine.GridDrawType drawEngineType)
         {
-            GridDrawType wrapper = new GridDrawType(drawEngineType);
-            return wrapper;
+            return new GridDrawType(drawEngineType);
         }
 
         public static implicit operator GridDrawType(Agilent.SA.Graph.DrawEngine.Wpf.GridDrawType drawEngineType)
         {
-            GridDrawType wrapper = new GridDrawType(drawEngineType);
-            return wrapper;
+            return new GridDrawType(drawEngineType);
         }
 
         /// <summary>

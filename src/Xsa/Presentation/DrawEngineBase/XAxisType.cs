@@ -60,14 +60,12 @@ namespace Xsa.Presentation.DrawEngineBase
 
         public static implicit operator XAxisType(Agilent.SA.Graph.DrawEngine.XAxisType drawEngineType)
         {
-            var newDrawEngineType = new XAxisType(drawEngineType);
-            return newDrawEngineType;
+            return new XAxisType(drawEngineType);
         }
 
         public static implicit operator XAxisType(Agilent.SA.Graph.DrawEngine.Wpf.XAxisType drawEngineType)
         {
-            var newDrawEngineType = new XAxisType(drawEngineType);
-            return newDrawEngineType;
+            return new XAxisType(drawEngineType);
         }
         #endregion Implicit conversions
 
@@ -76,14 +74,12 @@ namespace Xsa.Presentation.DrawEngineBase
         {
             // Maps by underlying number, not by name, so both enums must keep the same numeric
             // order; a member that exists on one side only comes out as an unnamed value.
-            var drawEngineTypeWf = (Agilent.SA.Graph.DrawEngine.XAxisType)(int) drawEngineTypeWpf;
-            return drawEngineTypeWf;
+            return (Agilent.SA.Graph.DrawEngine.XAxisType)(int) drawEngineTypeWpf;
         }
 
         public static Agilent.SA.Graph.DrawEngine.Wpf.XAxisType ConvertToWpf(Agilent.SA.Graph.DrawEngine.XAxisType drawEngineTypeWf)
         {
-            var drawEngineTypeWpf = (Agilent.SA.Graph.DrawEngine.Wpf.XAxisType)(int) drawEngineTypeWf;
-            return drawEngineTypeWpf;
+            return (Agilent.SA.Graph.DrawEngine.Wpf.XAxisType)(int) drawEngineTypeWf;
         }
         #endregion Type convertions
     }

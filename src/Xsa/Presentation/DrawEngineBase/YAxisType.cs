@@ -56,14 +56,12 @@ namespace Xsa.Presentation.DrawEngineBase
 
         public static implicit operator YAxisType(Agilent.SA.Graph.DrawEngine.YAxisType drawEngineType)
         {
-            var newDrawEngineType = new YAxisType(drawEngineType);
-            return newDrawEngineType;
+            return new YAxisType(drawEngineType);
         }
 
         public static implicit operator YAxisType(Agilent.SA.Graph.DrawEngine.Wpf.YAxisType drawEngineType)
         {
-            var newDrawEngineType = new YAxisType(drawEngineType);
-            return newDrawEngineType;
+            return new YAxisType(drawEngineType);
         }
         #endregion Implicit conversions
 
@@ -72,14 +70,12 @@ namespace Xsa.Presentation.DrawEngineBase
         {
             // The mapping holds only while both enums give matching members the same number;
             // reordering either enum silently shifts every value.
-            var drawEngineTypeWf = (Agilent.SA.Graph.DrawEngine.YAxisType)(int) drawEngineTypeWpf;
-            return drawEngineTypeWf;
+            return (Agilent.SA.Graph.DrawEngine.YAxisType)(int) drawEngineTypeWpf;
         }
 
         public static Agilent.SA.Graph.DrawEngine.Wpf.YAxisType ConvertToWpf(Agilent.SA.Graph.DrawEngine.YAxisType drawEngineTypeWf)
         {
-            var drawEngineTypeWpf = (Agilent.SA.Graph.DrawEngine.Wpf.YAxisType)(int) drawEngineTypeWf;
-            return drawEngineTypeWpf;
+            return (Agilent.SA.Graph.DrawEngine.Wpf.YAxisType)(int) drawEngineTypeWf;
         }
         #endregion Type convertions
     }

@@ -60,14 +60,12 @@ namespace Xsa.Presentation.DrawEngineBase
         /// </summary>
         public static implicit operator YCoordType(Agilent.SA.Graph.DrawEngine.YCoordType drawEngineType)
         {
-            var newDrawEngineType = new YCoordType(drawEngineType);
-            return newDrawEngineType;
+            return new YCoordType(drawEngineType);
         }
 
         public static implicit operator YCoordType(Agilent.SA.Graph.DrawEngine.Wpf.YCoordType drawEngineType)
         {
-            var newDrawEngineType = new YCoordType(drawEngineType);
-            return newDrawEngineType;
+            return new YCoordType(drawEngineType);
         }
         #endregion Implicit conversions
 
@@ -76,14 +74,12 @@ namespace Xsa.Presentation.DrawEngineBase
         {
             // Casting through int keeps the number and drops the name, so value 2 on one side is
             // always value 2 on the other whatever the members are called.
-            var drawEngineTypeWf = (Agilent.SA.Graph.DrawEngine.YCoordType)(int) drawEngineTypeWpf;
-            return drawEngineTypeWf;
+            return (Agilent.SA.Graph.DrawEngine.YCoordType)(int) drawEngineTypeWpf;
         }
 
         public static Agilent.SA.Graph.DrawEngine.Wpf.YCoordType ConvertToWpf(Agilent.SA.Graph.DrawEngine.YCoordType drawEngineTypeWf)
         {
-            var drawEngineTypeWpf = (Agilent.SA.Graph.DrawEngine.Wpf.YCoordType)(int) drawEngineTypeWf;
-            return drawEngineTypeWpf;
+            return (Agilent.SA.Graph.DrawEngine.Wpf.YCoordType)(int) drawEngineTypeWf;
         }
         #endregion Type convertions
     }
