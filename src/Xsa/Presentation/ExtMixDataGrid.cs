@@ -106,15 +106,15 @@ namespace Xsa.Presentation
 
             // Separate parameters for the start and stop frequencies, used only to format values
             // with four significant digits and a Hz suffix.
-            IFrequencyParameter freqParam = new FrequencyParameter();
-            ((ISetting)freqParam).Key = "ExtMixSetup_MinFreq";
-            ((IDataObject)freqParam).FormatString = "{0:A4}Hz";
-            ((IFrequencyParameter)freqParam).Value = 0;
+            IFrequencyParameter minFreqParam = new FrequencyParameter();
+            ((ISetting)minFreqParam).Key = "ExtMixSetup_MinFreq";
+            ((IDataObject)minFreqParam).FormatString = "{0:A4}Hz";
+            minFreqParam.Value = 0;
 
-            IFrequencyParameter freqParam2 = new FrequencyParameter();
-            ((ISetting)freqParam2).Key = "ExtMixSetup_MaxFreq";
-            ((IDataObject)freqParam2).FormatString = "{0:A4}Hz";
-            ((IFrequencyParameter)freqParam2).Value = 0;
+            IFrequencyParameter maxFreqParam = new FrequencyParameter();
+            ((ISetting)maxFreqParam).Key = "ExtMixSetup_MaxFreq";
+            ((IDataObject)maxFreqParam).FormatString = "{0:A4}Hz";
+            maxFreqParam.Value = 0;
 
             // Fill the table with the current mixer setup data
             for (int index = 0; index < mixerSetup.Harmonic.Length; index++)
@@ -130,14 +130,14 @@ namespace Xsa.Presentation
                     onOff = "Off";
                 }
 
-                freqParam.Value = mixerSetup.MinFreq[index];
-                freqParam2.Value = mixerSetup.MaxFreq[index];
+                minFreqParam.Value = mixerSetup.MinFreq[index];
+                maxFreqParam.Value = mixerSetup.MaxFreq[index];
 
                 // Filter the empty bands
-                if ((freqParam.Value != 0) || (freqParam2.Value != 0))
+                if ((minFreqParam.Value != 0) || (maxFreqParam.Value != 0))
                 {
-                    string startFreqStr = freqParam.FormattedValue;
-                    string stopFreqStr = freqParam2.FormattedValue;
+                    string startFreqStr = minFreqParam.FormattedValue;
+                    string stopFreqStr = maxFreqParam.FormattedValue;
 
                     dataList.Add(new ExtMixData(nHarm.ToString(), onOff, startFreqStr, stopFreqStr));
                 }

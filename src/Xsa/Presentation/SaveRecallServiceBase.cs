@@ -189,7 +189,7 @@ namespace Xsa.Presentation
 
 		#region StateFile saving data, EventArgs and delegate classes
 
-		// Savint to state file work
+		// Saving to state file work
 		internal class StateFileSaveWork
 			: FileSaveWorkBase<StateFileSaveData, StateFileSaveEventArgs>
 		{
@@ -422,7 +422,7 @@ namespace Xsa.Presentation
 				m_notifyUI = notifyUI;
 			}
 
-			public bool NofityUI
+			public bool NotifyUI
 			{
 				get { return m_notifyUI; }
 				set { m_notifyUI = value; }
@@ -958,8 +958,7 @@ namespace Xsa.Presentation
                 int num = 0;
                 if (int.TryParse(ending, out num))
                 {
-                    string basestring = fullname.Substring(0, fullname.Length - 5);
-                    return basestring;
+                    return fullname.Substring(0, fullname.Length - 5);
                 }
                 else
                 {
@@ -1906,7 +1905,7 @@ namespace Xsa.Presentation
 
 			if (exception == null)
 			{
-				if (args.Succeeded && args.NofityUI)
+				if (args.Succeeded && args.NotifyUI)
 				{
 					string filename = Path.GetFileName(fileNameActual);
 					string message = _saResourceManager.GetMessage("SaveRecall.FileSaved", filename);
@@ -3216,9 +3215,9 @@ namespace Xsa.Presentation
 
 			IDataSerializer ids = idsc.FindDataSerializer(dataType);
 			string currDir = System.Environment.CurrentDirectory;
-			string initalDir = GetDataDefaultDirectory(dataType,null);
+			string initialDir = GetDataDefaultDirectory(dataType,null);
 
-			SetupOpenFileDialog(initalDir, filter);
+			SetupOpenFileDialog(initialDir, filter);
 
 			_recallPresentation.FilterIndex = ids.FilterIndex;
 			_recallPresentation.Filter = filter;
@@ -3244,9 +3243,9 @@ namespace Xsa.Presentation
 
 			IDataSerializer ids = idsc.FindDataSerializer(dataType);
 			string currDir = System.Environment.CurrentDirectory;
-			string initalDir = GetDataDefaultDirectory(dataType, null);
+			string initialDir = GetDataDefaultDirectory(dataType, null);
 
-			SetupOpenFileDialog(initalDir, filter);
+			SetupOpenFileDialog(initialDir, filter);
 
 			_recallPresentation.FilterIndex = ids.FilterIndex;
 			_recallPresentation.Filter = filter;
